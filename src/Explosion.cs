@@ -1,0 +1,41 @@
+using UnityEngine;
+
+public class Explosion : MonoBehaviour {
+	public string targetName = "EnemyTag";
+	public int dmg = 30;
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+
+	/// <summary>
+	/// No team check here, so any collider with the target tag takes damage.
+	/// </summary>
+	void OnTriggerEnter2D(Collider2D other) {
+		if(other.gameObject.tag == targetName) {
+
+			EnemyBase enemy;
+			// A head collider resolves to the parent's EnemyBase, like the arrow logic.
+			if(other.gameObject.name == "Head") {
+				enemy = other.transform.parent.gameObject.GetComponent<EnemyBase>();			
+			}
+			else {
+				enemy = other.gameObject.GetComponent<EnemyBase>();			
+			}
+
+            LaunchDamage(enemy);
+        }
+	}
+
+	void LaunchDamage(EnemyBase enemy) {
+		Debug.Log ("Launch Explosion");
+		enemy.GetHit((int)dmg);
+	}
+}

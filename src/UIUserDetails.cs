@@ -1,0 +1,127 @@
+using UnityEngine;
+using System.Collections;
+
+using Parse;
+using System.Threading.Tasks;
+
+public class UIUserDetails : MonoBehaviour {
+	public UITexture playerImage;
+	public UILabel nameLabel;
+	public UILabel totolWinLabel;
+	public UILabel totalLoseLabel;
+	public UILabel expLabel;
+	public UILabel rankLabel;
+	public UISlider expSlider;
+	public Animator anim;
+
+	bool isDateRetrieved = false;
+
+	System.Collections.Generic.IEnumerable<ParseObject> ret;
+	void Start () {
+		if (anim)
+		{
+			anim.SetBool("Dismiss", false);
+		}
+
+		SetPlayerInfo();
+
+		GetBestTen();
+	}
+
+	IEnumerator WaitForDestroy () {
+		yield return new WaitForSeconds(0.5f);
+		gameObject.SetActive(false);
+	}
+
+	public void OnCloseClicked(){
+		gameObject.SetActive(false);
+	}
+
+	public void OnShopClicked(){
+		Application.LoadLevel("Store");
+	}
+
+	public void OnSignOutClicked(){
+		FB.Logout();
+
+		GlobalVaribles.ResetFlags();
+		Application.LoadLevel("Preloader");
+	}
+
+	void SetPlayerInfo(){
+		int totalWin = ParseHandler.GetTotalWin();
+		int totalLose = ParseHandler.GetTotalLose();
+		int exp = GlobalVaribles.CalcuScore(totalWin, totalLose);
+		int rank = GetRanking(exp);
+		nameLabel.text = ParseHandler.GetUserName();
+		totolWinLabel.text = totalWin.ToString();
+		totalLoseLabel.text = totalLose.ToString();
+		rankLabel.text = "LEVEL " + rank + " (" + LevelAndRank.RANK_TITLE[rank] + ")";
+		expLabel.text = "EXP:  " + exp + "/" + GetRankExpByLevel(rank);
+		float per = (float)exp / (float) GetRankExpByLevel(rank);
+		expSlider.value = per;
+		StartCoroutine(SetImage(ParseHandler.GetFacebookID(), playerImage));
+	}
+
+	int GetRanking(int exp){
+
+		int length = LevelAndRank.EXP_TO_LEVEL_UP.Length;
+		int[] expList = LevelAndRank.EXP_TO_LEVEL_UP;
+		for( int i = length-1; i >= 0; i -- ){
+			int currentExpRequirement = expList[i];
+			if (exp > currentExpRequirement)
+			{
+				return i + 1;
+			}
+		}
+		return 0;
+	}
+
+	int GetRankExpByLevel(int level){
+		int newLevel = level;
+		if (newLevel > 3)
+		{
+			newLevel = 3;
+		}
+		return LevelAndRank.EXP_TO_LEVEL_UP[newLevel];
+	}
+
+	IEnumerator SetImage(string fbID, UITexture image){
+		var imageRequest = new WWW("https://graph.facebook.com/" + fbID + "/picture?type=normal");
+		Texture2D textFb2 = new Texture2D (128, 128, TextureFormat.DXT1, false);
+		yield return imageRequest;
+		
+		image.mainTexture = textFb2;
+		imageRequest.LoadImageIntoTexture(textFb2);
+		
+	}
+
+	void GetBestTen(){
+		var query = ParseObject.GetQuery("Player").OrderByDescending("Score").Limit(10);
+		query.FindAsync().ContinueWith(
+			new System.Action<Task<System.Collections.Generic.IEnumerable<ParseObject>>>(
+			(Task<System.Collections.Generic.IEnumerable<ParseObject>> task) => {
+				
+				if (task.IsFaulted) {
+					foreach (var e in task.Exception.InnerExceptions) {
+						ParseException parseException = (ParseException)e;
+						Debug.Log("Error message " + parseException.Message);
+						Debug.Log("Error code: " + parseException.Code);
+					}
+				}
+				else {
+					ret = task.Result;
+					
+					int rank = 0;
+					foreach (var r in ret){
+						rank ++;
+						Debug.Log(r.Get<string>("Email"));
+					}
+
+					Debug.Log(rank);
+
+					isDateRetrieved = true;
+				}
+			}));
+	}
+}
