@@ -10,7 +10,7 @@ public class ArrowBaseHit : ArrowBase
 
 	public override void Start()
 	{
-		if (this.team != Team.one) {
+		if (this.team != Team.Player1) {
 			GameObject shootPointObj = GameObject.FindGameObjectWithTag ("ShootPoint1");
 			shootPoint = new Vector2 (shootPointObj.transform.position.x, shootPointObj.transform.position.y);
 		} else {

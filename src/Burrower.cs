@@ -48,7 +48,7 @@ public class Burrower : EnemyBase {
 			isBurrowing = false;
 			string targetTag = "Tower1";
 			if (GlobalVaribles.isNetworkMode) {
-				targetTag = (team == EnemyBase.Team.Red) ? "Tower2" : "Tower1";
+				targetTag = (team == Team.Player1) ? "Tower2" : "Tower1";
 			}
 			Attack (targetTag);
 		}
@@ -117,7 +117,7 @@ public class Burrower : EnemyBase {
 		}
 		string targetTag = "Tower1";
 		if (GlobalVaribles.isNetworkMode) {
-			targetTag = (team == EnemyBase.Team.Red) ? "Tower2" : "Tower1";
+			targetTag = (team == Team.Player1) ? "Tower2" : "Tower1";
 		}
 		if (other.gameObject.tag == targetTag) {
 			// Hitting the tower mid-tunnel skips the travel phase and digs out here through the
@@ -137,7 +137,7 @@ public class Burrower : EnemyBase {
 	public override void OnTriggerStay2D(Collider2D other) {
 		string targetTag = "Tower1";
 		if (GlobalVaribles.isNetworkMode) {
-			targetTag = (team == EnemyBase.Team.Red) ? "Tower2" : "Tower1";
+			targetTag = (team == Team.Player1) ? "Tower2" : "Tower1";
 		}
 		if (other.gameObject.tag == targetTag) {
 			// It only attacks above ground; underground, the correctPos branch starts the attack

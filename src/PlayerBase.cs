@@ -161,7 +161,7 @@ public class PlayerBase : MonoBehaviour
         
         GlobalVaribles.team = team = t;
 
-        if(team == Team.W1){
+        if(team == Team.Player1){
             myWall.tag = "Tower1";
             enemyWall.tag = "Tower2";
 

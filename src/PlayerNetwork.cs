@@ -56,6 +56,6 @@ public class PlayerNetwork : PlayerBase
         arrowModel.Shoot(force);
         arrowModel.dmg = m_Power;
         arrowModel.hit = false;
-        arrowModel.team = (GlobalVaribles.team == Team.W1 ? Team.W2 : Team.W1);
+        arrowModel.team = (GlobalVaribles.team == Team.Player1 ? Team.Player2 : Team.Player1);
     }
 }

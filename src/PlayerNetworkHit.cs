@@ -19,7 +19,7 @@ public class PlayerNetworkHit : PlayerNetwork
         arrowModel.hit = false;
         arrowModel.isGround = true;
 
-        arrowModel.team = (GlobalVaribles.team == Team.W1 ? Team.W2 : Team.W1);
+        arrowModel.team = (GlobalVaribles.team == Team.Player1 ? Team.Player2 : Team.Player1);
 
         if(weapon == 3){
             arrow.tag = "Cross";
