@@ -94,6 +94,7 @@ public class ParseHandler : MonoBehaviour
 			FriendList = t.Result;
 			
 			Debug.Log(FriendList);
+			GlobalVaribles.isFriendListRetrieved = true;
 		});
 	}
 
@@ -329,7 +330,7 @@ public class ParseHandler : MonoBehaviour
 		return 1;
 	}
 
-	public static void AddCash(string encryptedcash, Action<string> callback){
+	public static void AddCash(string encryptedcash, Action<string> callback = null){
 		if(player != null){
 			player["Cash"] = int.Parse(player["Cash"].ToString()) + int.Parse(AES.decryptStringAES(encryptedcash));
 			Debug.LogWarning("Need to do saving on server side!");
@@ -347,7 +348,7 @@ public class ParseHandler : MonoBehaviour
 		}
 	}
 
-	public static void AddBoth(string encryptedcash, string encryptedgold, Action<string> callback){
+	public static void AddBoth(string encryptedcash, string encryptedgold, Action<string> callback = null){
 		if(player != null){
 			player["Cash"] = int.Parse(player["Cash"].ToString()) + int.Parse(AES.decryptStringAES(encryptedcash));
 			player["Gold"] = int.Parse(player["Gold"].ToString()) + int.Parse(AES.decryptStringAES(encryptedgold));
@@ -367,7 +368,7 @@ public class ParseHandler : MonoBehaviour
 		}
 	}
 
-	public static void ResetBothToZero(Action<string> callback){
+	public static void ResetBothToZero(Action<string> callback = null){
 		if(player != null){
 			player["Cash"] = 0;
 			player["Gold"] = 0;
@@ -393,7 +394,7 @@ public class ParseHandler : MonoBehaviour
 		}
 	}
 
-	public static void ResetBothToMax(Action<string> callback){
+	public static void ResetBothToMax(Action<string> callback = null){
 		if(player != null){
 			player["Cash"] = 999999;
 			player["Gold"] = 999999;

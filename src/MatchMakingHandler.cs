@@ -1,0 +1,7 @@
+using UnityEngine;
+using System.Collections;
+
+public class MatchMakingHandler : MonoBehaviour {
+	public UIBattleField battleField;
+	public UIChallengePanel challengePanel;
+}
