@@ -108,9 +108,10 @@ public class NetworkHandler : MonoBehaviour
 		}
 	}
 
+	// To the opponent, once there is one.
 	void Send (string method, params object[] args)
 	{
-		if (PhotonNetwork.room != null)
+		if (PhotonNetwork.room != null && PhotonNetwork.room.playerCount > 1)
 		{
 			photonView.RPC(method, PhotonTargets.Others, args);
 		}
