@@ -22,6 +22,7 @@ public static class Program
 			Console.WriteLine("Sign-in cancelled: no identity in FACEBOOK_IDENTITY");
 			return 1;
 		}
+		EngineHost.Frame();
 		Console.WriteLine("Signed in as " + Environment.GetEnvironmentVariable("FACEBOOK_IDENTITY") + ", button: " + starter.startBtnLabel.text);
 		if (!EngineHost.RunUntil(() => starter.startBtnLabel.text == "START GAME", 30f)) {
 			Console.WriteLine("Loading did not finish, button: " + starter.startBtnLabel.text);
