@@ -171,7 +171,7 @@ namespace UnityEngine
     public sealed class Animator : Behaviour
     {
         [NonSerialized] readonly Dictionary<string, object> parameters = new();
-        [NonSerialized] string state;
+        string state; // copied on Instantiate: a clone starts in its prefab's state (the controller's default)
         public float speed { get; set; } = 1f;
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         public void SetInteger(string name, int value) => parameters[name] = value;

@@ -61,6 +61,20 @@ public abstract class GameTest
 		return go.AddComponent<T>();
 	}
 
+	// Gives each empty GameObject, Transform or widget field of a script a child object of its own.
+	protected static T Filled<T>(T script) where T : Component
+	{
+		Type[] kinds = { typeof(GameObject), typeof(Transform), typeof(UILabel), typeof(UIButton), typeof(UITexture), typeof(UISprite), typeof(UISlider) };
+		foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance)) {
+			if (Array.IndexOf(kinds, f.FieldType) < 0 || f.GetValue(script) as UnityEngine.Object != null)
+				continue;
+			GameObject child = new GameObject(f.Name);
+			child.transform.parent = script.transform;
+			f.SetValue(script, f.FieldType == typeof(GameObject) ? child : f.FieldType == typeof(Transform) ? child.transform : child.AddComponent(f.FieldType));
+		}
+		return script;
+	}
+
 	protected static void Wait(Func<bool> done, float seconds = 10f)
 	{
 		Assert.True(EngineHost.RunUntil(done, seconds), "timed out");
