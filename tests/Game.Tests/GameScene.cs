@@ -45,17 +45,6 @@ public static class GameScene
 		return go;
 	}
 
-	// Gives each empty label, texture, slider or sprite field of a script a child object of its own.
-	static T Fill<T>(T script) where T : Component
-	{
-		foreach (System.Reflection.FieldInfo f in typeof(T).GetFields()) {
-			if (new[] { typeof(UILabel), typeof(UITexture), typeof(UISlider), typeof(SpriteRenderer) }.Contains(f.FieldType) && f.GetValue(script) == null) {
-				f.SetValue(script, Make<Transform>(f.Name, script.gameObject).gameObject.AddComponent(f.FieldType));
-			}
-		}
-		return script;
-	}
-
 	static GameObject Asset<T>(string name) where T : Component
 	{
 		GameObject go = EngineHost.Prefab(name);
@@ -117,7 +106,7 @@ public static class GameScene
 		Player.m_Power = 10;
 		player.AddComponent<SwipeToolHit>().player = Player;
 		GameObject result = Go("WinOrLose", active: false);
-		Result = Fill(result.AddComponent<WinOrLose>());
+		Result = GameTest.Filled(result.AddComponent<WinOrLose>());
 		Result.winLabel = Go("Win", result);
 		Result.loseLabel = Go("Lose", result);
 		Enemies = Go("Enemies").transform;
@@ -126,9 +115,9 @@ public static class GameScene
 	public static void Build()
 	{
 		Common();
-		Play = Fill(Go("GamePlay").AddComponent<GamePlaySystem>());
+		Play = GameTest.Filled(Go("GamePlay").AddComponent<GamePlaySystem>());
 		Play.winScreen = Go("WinScreen", active: false);
-		Complete = Fill(Play.winScreen.AddComponent<StageComplete>());
+		Complete = GameTest.Filled(Play.winScreen.AddComponent<StageComplete>());
 		Complete.bars = new[] { Go("Bar", Play.winScreen) };
 
 		Spawner = Make<EnemySpawnerHit>("Spawner");
@@ -152,10 +141,10 @@ public static class GameScene
 		Armor.beingAttack = Go("BeingAttack", armor);
 		Armor.winOrLose = Result;
 
-		Score = Fill(Make<ScoreSystem>("ScoreSystem"));
+		Score = GameTest.Filled(Make<ScoreSystem>("ScoreSystem"));
 		Score.winOrLose = Result;
 
-		Finder = Fill(Make<FindPlayerScreen>("FindPlayer"));
+		Finder = GameTest.Filled(Make<FindPlayerScreen>("FindPlayer"));
 		Finder.cover = Go("Cover", Finder.gameObject, false);
 		Finder.searching = Go("Searching", Finder.gameObject, false);
 		Finder.energyBar = Player.energyBar.gameObject;
@@ -165,7 +154,7 @@ public static class GameScene
 	static void BuildTutorial()
 	{
 		Common();
-		Tutorial = Fill(Make<TutorialSystem>("TutorialSystem"));
+		Tutorial = GameTest.Filled(Make<TutorialSystem>("TutorialSystem"));
 		EnemyTutorial enemy = Enemy<EnemyTutorial>("Orc");
 		enemy.tapMePrefab = EngineHost.Prefab("tapMe");
 		Tutorial.enemyPrefabs = new[] { enemy.gameObject };

@@ -62,9 +62,9 @@ public abstract class GameTest
 	}
 
 	// Gives each empty GameObject, Transform or widget field of a script a child object of its own.
-	protected static T Filled<T>(T script) where T : Component
+	public static T Filled<T>(T script) where T : Component
 	{
-		Type[] kinds = { typeof(GameObject), typeof(Transform), typeof(UILabel), typeof(UIButton), typeof(UITexture), typeof(UISprite), typeof(UISlider) };
+		Type[] kinds = { typeof(GameObject), typeof(Transform), typeof(UILabel), typeof(UIButton), typeof(UITexture), typeof(UISprite), typeof(UISlider), typeof(SpriteRenderer) };
 		foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance)) {
 			if (Array.IndexOf(kinds, f.FieldType) < 0 || f.GetValue(script) as UnityEngine.Object != null)
 				continue;
