@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
-using System.Text.Json;
+using System.Collections.Generic;
+using Facebook.MiniJSON;
 
 public class FacebookHandler : MonoBehaviour {
 
@@ -29,11 +30,9 @@ public class FacebookHandler : MonoBehaviour {
 			Debug.Log("FB /me failed: " + result.Error);
 			return;
 		}
-		string name, email;
-		using (JsonDocument doc = JsonDocument.Parse(result.Text)) {
-			name = doc.RootElement.GetProperty("name").GetString();
-			email = doc.RootElement.GetProperty("email").GetString();
-		}
+		Dictionary<string, object> me = Json.Deserialize(result.Text) as Dictionary<string, object>;
+		string name = me["name"].ToString();
+		string email = me["email"].ToString();
 		string fid = FB.UserId;
 		ParseHandler parse = GameObject.Find("Parse").GetComponent<ParseHandler>();
 		parse.CreateParseUser(fid, email, name);

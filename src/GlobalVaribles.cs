@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections;
-using System.Collections.Generic;
 
 public static class GlobalVaribles
 {
@@ -148,19 +147,11 @@ public static class GlobalVaribles
 		return Convert.ToSingle(ParseHandler.settingObj[key]);
 	}
 
-	static void Fill(int[] target, int offset, string key)
+	static void Fill<T>(T[] target, int offset, string key)
 	{
 		IList values = (IList)ParseHandler.settingObj[key];
 		for (int i = 0; i < values.Count && i + offset < target.Length; i++) {
-			target[i + offset] = Convert.ToInt32(values[i]);
-		}
-	}
-
-	static void Fill(float[] target, int offset, string key)
-	{
-		IList values = (IList)ParseHandler.settingObj[key];
-		for (int i = 0; i < values.Count && i + offset < target.Length; i++) {
-			target[i + offset] = Convert.ToSingle(values[i]);
+			target[i + offset] = (T)Convert.ChangeType(values[i], typeof(T));
 		}
 	}
 

@@ -139,15 +139,10 @@ public class NetworkHandler : MonoBehaviour
 		otherPlayer.AttackLaunch(force, weapon);
 	}
 
+	// The tap version: PlayerNetworkHit's AttackLaunch reads the vector as the end point.
 	public void PushAttachLaunchHit (Vector2 endPoint, int weapon)
 	{
-		Send("ReceiveAttachLaunchHit", endPoint, weapon);
-	}
-
-	[PunRPC]
-	void ReceiveAttachLaunchHit (Vector2 endPoint, int weapon)
-	{
-		otherPlayer.AttackLaunch(endPoint, weapon);
+		Send("ReceiveAttachLaunch", endPoint, weapon);
 	}
 
 	public void PushEnemyDie (string id)

@@ -11,10 +11,10 @@ public static class Preloader
 		GameObject loading = EngineHost.Prefab("Loading");
 		loading.tag = "Loading";
 		EngineHost.AddResource("Prefabs/UI/Loading", loading);
-		EngineHost.RegisterScene("Preloader", () => Build());
+		EngineHost.RegisterScene("Preloader", Build);
 	}
 
-	public static GameStarter Build()
+	public static void Build()
 	{
 		new GameObject("UI Root (2D)");
 		new GameObject("Parse").AddComponent<ParseHandler>();
@@ -31,6 +31,5 @@ public static class Preloader
 		starter.startBtnLabel.text = "START";
 		starter.FBHandler = facebook;
 		Starter = starter;
-		return starter;
 	}
 }

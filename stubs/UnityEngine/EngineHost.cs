@@ -32,7 +32,6 @@ namespace UnityEngine
         }
 
         public static void Tap(Vector2 screenPos) { Input.Queue(0, screenPos, TouchPhase.Began); Input.Queue(1, screenPos, TouchPhase.Ended); }
-        public static void Touch(Vector2 pos, TouchPhase phase) => Input.Queue(0, pos, phase);
         public static void PressKey(KeyCode key) => Input.QueueKey(key);
         public static void ClickGuiButton(string text) => Engine.clicks.Add(text);
 
@@ -109,9 +108,10 @@ namespace UnityEngine
         // Pending Starts first, then the message to every behaviour that has started.
         static void Call(string message)
         {
-            foreach (var mb in Behaviours())
+            var all = Behaviours();
+            foreach (var mb in all)
                 if (!mb.started && Runs(mb)) { mb.started = true; Messages.Send(mb, "Start"); }
-            foreach (var mb in Behaviours())
+            foreach (var mb in all)
                 if (mb.started && Runs(mb)) Messages.Send(mb, message);
         }
 
@@ -129,7 +129,6 @@ namespace UnityEngine
             else if (o is Transform) return; // a transform goes with its object
             else if (o is Component c) c.go.components.Remove(c);
             o.destroyed = true;
-            foreach (var r in routines) if (r.owner.destroyed) r.done = true;
         }
 
         // Destroys the scene (all but DontDestroyOnLoad roots and assets), then builds the named one.
@@ -191,12 +190,12 @@ namespace UnityEngine
         const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         static readonly Assembly engine = typeof(Object).Assembly;
 
-        // Unity serializes public and [SerializeField] fields of serializable types (engine components: their own state).
+        // Unity serializes public fields of serializable types (engine components: their own state).
         static void CopyFields(object s, object d, Dictionary<Object, Object> map)
         {
             for (var t = s.GetType(); t != typeof(Component) && t != typeof(object); t = t.BaseType)
                 foreach (var f in t.GetFields(Fields))
-                    if (!f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly && (f.IsPublic || t.Assembly == engine || f.IsDefined(typeof(SerializeField))) && Serializable(f.FieldType))
+                    if (!f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly && (f.IsPublic || t.Assembly == engine) && Serializable(f.FieldType))
                         f.SetValue(d, CopyValue(f.GetValue(s), map));
         }
 

@@ -11,7 +11,6 @@ namespace UnityEngine
         internal readonly List<Component> components = new();
         internal bool asset, keep; // keep: DontDestroyOnLoad
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -37,7 +36,6 @@ namespace UnityEngine
 
         internal void Attach(Component c) { c.go = this; components.Add(c); }
         public T GetComponent<T>() { foreach (var c in components) if (c is T t) return t; return default; }
-        public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type type)

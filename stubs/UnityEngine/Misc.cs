@@ -38,7 +38,7 @@ namespace UnityEngine
         public static Object Load(string path, Type type)
         {
             if (Engine.resources.TryGetValue(path, out var found))
-                return type.IsInstanceOfType(found) ? found : found is GameObject g && typeof(Component).IsAssignableFrom(type) ? g.GetComponent(type) : null;
+                return type.IsInstanceOfType(found) ? found : null;
             Object blank = type == typeof(Sprite) ? new Sprite()
                 : type == typeof(Texture) || type == typeof(Texture2D) ? new Texture2D(2, 2, TextureFormat.RGBA32, false)
                 : type == typeof(RuntimeAnimatorController) ? new RuntimeAnimatorController() : null;
@@ -64,9 +64,10 @@ namespace UnityEngine
     public static class Debug
     {
         static readonly object gate = new();
+        static readonly bool enabled = Environment.GetEnvironmentVariable("UNITY_LOG") == "1";
         static void Write(string kind, object message)
         {
-            if (Environment.GetEnvironmentVariable("UNITY_LOG") != "1") return;
+            if (!enabled) return;
             lock (gate) Console.WriteLine(kind + message);
         }
         public static void Log(object message) => Write("", message);
@@ -80,7 +81,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public TouchPhase phase { get; set; }
     }
@@ -94,12 +94,7 @@ namespace UnityEngine
 
         public static int touchCount => current.Length;
         public static Touch[] touches => (Touch[])current.Clone();
-        public static Touch GetTouch(int index) => current[index];
         public static bool GetKeyDown(KeyCode key) => keys.Contains(key);
-        public static bool GetMouseButton(int button) => button == 0 && current.Any(t => t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled);
-        public static bool GetMouseButtonDown(int button) => button == 0 && current.Any(t => t.phase == TouchPhase.Began);
-        public static bool GetMouseButtonUp(int button) => button == 0 && current.Any(t => t.phase == TouchPhase.Ended);
-        public static Vector3 mousePosition { get; private set; }
 
         internal static void Queue(int framesAhead, Vector2 pos, TouchPhase phase)
         {
@@ -111,12 +106,11 @@ namespace UnityEngine
         {
             current = queued.Count > 0 ? queued[0].ToArray() : new Touch[0];
             if (queued.Count > 0) queued.RemoveAt(0);
-            if (current.Length > 0) mousePosition = current[0].position;
             keys.Clear();
             keys.UnionWith(queuedKeys);
             queuedKeys.Clear();
         }
-        internal static void Clear() { queued.Clear(); queuedKeys.Clear(); keys.Clear(); current = new Touch[0]; mousePosition = Vector3.zero; }
+        internal static void Clear() { queued.Clear(); queuedKeys.Clear(); keys.Clear(); current = new Touch[0]; }
     }
 
     public static class GUILayout
@@ -177,9 +171,6 @@ namespace UnityEngine
         public void SetInteger(string name, int value) => parameters[name] = value;
         public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
         public void SetBool(string name, bool value) => parameters[name] = value;
-        public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
-        public void SetFloat(string name, float value) => parameters[name] = value;
-        public void SetTrigger(string name) => parameters[name] = true;
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) => state = stateName;
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo(state);
     }
@@ -193,8 +184,6 @@ namespace UnityEngine
 
     public sealed class Animation : Behaviour
     {
-        [NonSerialized] string playing;
-        public bool Play(string animation) { playing = animation; return true; }
-        public bool IsPlaying(string name) => playing == name;
+        public bool Play(string animation) => true;
     }
 }

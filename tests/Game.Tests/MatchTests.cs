@@ -110,10 +110,10 @@ public class MatchTests : GameTest
 		EnemyBase theirs = Enemy("their0");
 		Assert.Equal((Team.Player2, -1), (theirs.team, theirs.m_dir));
 		GameScene.Shoot(theirs.gameObject);
-		Assert.InRange(((Vector2)Sent("ReceiveAttachLaunchHit")[0] - (Vector2)theirs.transform.position).magnitude, 0f, 1f);
+		Assert.InRange(((Vector2)Sent("ReceiveAttachLaunch")[0] - (Vector2)theirs.transform.position).magnitude, 0f, 1f);
 		Assert.Equal("their0", Sent("ReceiveEnemyDie")[0]);
 
-		PhotonHost.Receive("ReceiveAttachLaunchHit", new Vector2(-5, 0), 2);
+		PhotonHost.Receive("ReceiveAttachLaunch", new Vector2(-5, 0), 2);
 		Wait(() => Object.FindObjectsOfType(typeof(ArrowBaseHit)).Cast<ArrowBaseHit>().Any(a => a.team == Team.Player2));
 		PhotonHost.Receive("ReceiveEnemyDie", mine.id);
 		Wait(() => mine.tag == "Dead");

@@ -1,52 +1,28 @@
-// Stands in for Audio Toolkit: AudioController (no sound; it keeps a record a host can read) and ObjectPoolController (pools for real).
+// Stands in for Audio Toolkit: AudioController (no sound; it keeps the category volumes a host can read) and ObjectPoolController (pools for real).
 using System.Collections.Generic;
 using UnityEngine;
 
 public static class AudioController
 {
 	static readonly Dictionary<string, float> volumes = new Dictionary<string, float>();
-	static readonly List<string> played = new List<string>();
 
-	// Host: the music playing (null: none).
-	public static string MusicPlaying { get; private set; }
+	// No sound is played.
+	public static void Play(string name) { }
 
-	// Host: the names played (sounds and music), oldest first; the last 100 are kept.
-	public static string[] Played { get { lock (played) return played.ToArray(); } }
+	public static void PlayMusic(string name) { }
 
-	public static void Play(string name)
-	{
-		lock (played) {
-			played.Add(name);
-			if (played.Count > 100)
-				played.RemoveAt(0);
-		}
-	}
+	public static void Stop(string name) { }
 
-	public static void PlayMusic(string name)
-	{
-		MusicPlaying = name;
-		Play(name);
-	}
-
-	public static void Stop(string name)
-	{
-		if (MusicPlaying == name)
-			MusicPlaying = null;
-	}
-
-	public static void SetCategoryVolume(string category, float volume) { lock (played) volumes[category] = volume; }
+	public static void SetCategoryVolume(string category, float volume) { lock (volumes) volumes[category] = volume; }
 
 	// Host: a category's volume (1 until set).
-	public static float GetCategoryVolume(string category) { lock (played) return volumes.TryGetValue(category, out float v) ? v : 1f; }
+	public static float GetCategoryVolume(string category) { lock (volumes) return volumes.TryGetValue(category, out float v) ? v : 1f; }
 
-	// Host: forgets the volumes, the music and the record.
+	// Host: forgets the volumes.
 	public static void Reset()
 	{
-		lock (played) {
+		lock (volumes)
 			volumes.Clear();
-			played.Clear();
-			MusicPlaying = null;
-		}
 	}
 }
 

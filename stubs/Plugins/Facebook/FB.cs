@@ -54,3 +54,21 @@ public static class FB
 		UserId = string.Empty; userName = userEmail = null;
 	}
 }
+
+namespace Facebook.MiniJSON
+{
+	// The SDK's JSON reader for answers: an object's fields as a dictionary (values as text).
+	public static class Json
+	{
+		public static object Deserialize(string json)
+		{
+			using (JsonDocument doc = JsonDocument.Parse(json))
+			{
+				Dictionary<string, object> fields = new Dictionary<string, object>();
+				foreach (JsonProperty p in doc.RootElement.EnumerateObject())
+					fields[p.Name] = p.Value.ValueKind == JsonValueKind.String ? p.Value.GetString() : p.Value.GetRawText();
+				return fields;
+			}
+		}
+	}
+}

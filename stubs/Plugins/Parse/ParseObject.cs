@@ -24,14 +24,10 @@ namespace Parse
 			set { lock (ParseStore.Gate) { values[key] = value; dirty.Add(key); } }
 		}
 
-		public bool ContainsKey(string key) { lock (ParseStore.Gate) return values.ContainsKey(key); }
-
 		public T Get<T>(string key)
 		{
 			object v = this[key];
 			if (v is T t) return t;
-			if (typeof(T) == typeof(IList<int>) && v is IList list)
-				return (T)(object)list.Cast<object>().Select(x => Convert.ToInt32(x, CultureInfo.InvariantCulture)).ToList();
 			return (T)Convert.ChangeType(v, typeof(T), CultureInfo.InvariantCulture);
 		}
 

@@ -10,8 +10,6 @@ public static class PhotonHost
 	// The RPCs the local side sent to the others: (method, arguments).
 	public static readonly List<(string Method, object[] Args)> Sent = new List<(string, object[])>();
 
-	public static IEnumerable<string> OpenRooms { get { return PhotonNetwork.rooms.Values.Where(r => r.IsOpen).Select(r => r.name); } }
-
 	public static void Reset()
 	{
 		PhotonNetwork.Reset();
