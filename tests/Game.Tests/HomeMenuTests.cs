@@ -14,6 +14,8 @@ public class HomeMenuTests : GameTest
 	[InlineData("OnStoreClicked", "Store", false)]
 	[InlineData("OnProfileClicked", "Profile", false)]
 	[InlineData("OnPlayFriendClicked", "MatchMaker", false)]
+	[InlineData("BackHome", "Home", false)]
+	[InlineData("Back2Players", "MutiPlay", false)]
 	public void EachButtonLoadsItsScene(string button, string scene, bool network)
 	{
 		NotificationHandler.g_RoomName = "old room";
