@@ -89,7 +89,7 @@ public class ArmorBase : MonoBehaviour
         
         if(!isTowerBroken && GlobalVaribles.TowerHealth1 < 80){
 
-            int towerLevel = int.Parse(ParseHandler.player["TowerInUse"].ToString());
+            int towerLevel = Mathf.Clamp(int.Parse(ParseHandler.player["TowerInUse"].ToString()), 1, 5);
             towerRender.sprite =  (Sprite) Resources.Load("Sprites/Towers/tower0" + towerLevel + "_b", typeof(Sprite));
 
             isTowerBroken = true;

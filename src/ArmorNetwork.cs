@@ -4,6 +4,7 @@ public class ArmorNetwork : ArmorBase
 {
     int hlv = 0;
     int alv =0;
+    int tlv = 1;
 
     // Use this for initialization
     void Start ()
@@ -16,8 +17,7 @@ public class ArmorNetwork : ArmorBase
         
         if(!isTowerBroken && GlobalVaribles.TowerHealth2 < 80){
 
-            int towerLevel = int.Parse(ParseHandler.player["TowerInUse"].ToString());
-            towerRender.sprite =  (Sprite) Resources.Load("Sprites/Towers/tower0" + towerLevel + "_b", typeof(Sprite));
+            towerRender.sprite =  (Sprite) Resources.Load("Sprites/Towers/tower0" + tlv + "_b", typeof(Sprite));
 
             isTowerBroken = true;
         }
@@ -70,6 +70,7 @@ public class ArmorNetwork : ArmorBase
 
 
     override public void InitTower(int level){
+        tlv = level;
         towerRender.sprite =  (Sprite) Resources.Load("Sprites/Towers/tower0" + level, typeof(Sprite));
     }
 }

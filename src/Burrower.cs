@@ -83,9 +83,9 @@ public class Burrower : EnemyBase {
 			burrowY = transform.position.y;
 			transform.position = new Vector3 (transform.position.x + m_dir * m_speed / 45, transform.position.y, transform.position.z);
 		} else if (burrowTimer < burrowLength + 1.5f) {
-			// Lerp clamps the factor 1.2 * (burrowTimer - 3) to 0..1, so with burrowLength 3 the
-			// surface is reached after about 0.83 s.
-			float posy = Mathf.Lerp (burrowY, bornPos.y, 1.2f * (burrowTimer - 3f));
+			// Lerp clamps the factor 1.2 * (burrowTimer - burrowLength) to 0..1, so the surface is
+			// reached about 0.83 s into the rise.
+			float posy = Mathf.Lerp (burrowY, bornPos.y, 1.2f * (burrowTimer - burrowLength));
 			transform.position = new Vector3 (transform.position.x, posy, transform.position.z);
 			anim.SetInteger ("ActionStage", 11);
 		} else {

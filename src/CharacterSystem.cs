@@ -91,6 +91,7 @@ public class CharacterSystem : MonoBehaviour
 				if (isUnlocked) 
 				{
 					unlockBtn.SetActive(false);
+					chooseBtn.SetActive(true);
 				}
 			}
 		}

@@ -1,8 +1,10 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 public class Explosion : MonoBehaviour {
 	public string targetName = "EnemyTag";
 	public int dmg = 30;
+	List<EnemyBase> hitEnemies = new List<EnemyBase>();
 
 	// Use this for initialization
 	void Start () {
@@ -30,7 +32,11 @@ public class Explosion : MonoBehaviour {
 				enemy = other.gameObject.GetComponent<EnemyBase>();			
 			}
 
-            LaunchDamage(enemy);
+			// The head and the body collider of one enemy take the damage once.
+			if(!hitEnemies.Contains(enemy)) {
+				hitEnemies.Add(enemy);
+				LaunchDamage(enemy);
+			}
         }
 	}
 

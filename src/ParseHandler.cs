@@ -55,6 +55,7 @@ public class ParseHandler : MonoBehaviour
 		{
 			if (t.IsFaulted || t.IsCanceled) {
 				Debug.Log("t.Exception="+t.Exception);
+				isFailureOccurred = true;
 			} 
 			else {
 				Debug.Log("LoginParse successful");
@@ -65,13 +66,20 @@ public class ParseHandler : MonoBehaviour
 
 	public void CreateUserIfNecessaryViaFacebook(string fid, string email, string username)
 	{	
-		ParseObject player = new ParseObject("Player");
-		player["FacebookID"] = fid;
-		player["Username"] = username;
-		player["Email"] = email;
-		
-		player.SaveAsync().ContinueWith(t => {
-			RetrievePlayerInfo(email);
+		ParseObject.GetQuery("Player").WhereEqualTo("Email", email).CountAsync().ContinueWith(c => {
+			// A returning player keeps the row; a failed count is reported by RetrievePlayerInfo.
+			if (c.IsFaulted || c.IsCanceled || c.Result > 0) {
+				RetrievePlayerInfo(email);
+				return;
+			}
+			ParseObject player = new ParseObject("Player");
+			player["FacebookID"] = fid;
+			player["Username"] = username;
+			player["Email"] = email;
+			
+			player.SaveAsync().ContinueWith(t => {
+				RetrievePlayerInfo(email);
+			});
 		});
 	}
 
@@ -81,7 +89,7 @@ public class ParseHandler : MonoBehaviour
 		player["FacebookID"] = string.Empty;
 		player["Username"] = username;
 		player["Email"] = email;
-		player["Password"] = password;
+		new ParseUser() { Username = email, Password = password, Email = email }.SignUpAsync();
 		player.SaveAsync();
 	}
 
@@ -91,6 +99,10 @@ public class ParseHandler : MonoBehaviour
 
 		// Run the query
 		query.FindAsync().ContinueWith(t => {
+			if (t.IsFaulted || t.IsCanceled) {
+				isFailureOccurred = true;
+				return;
+			}
 			FriendList = t.Result;
 			
 			Debug.Log(FriendList);
@@ -104,6 +116,10 @@ public class ParseHandler : MonoBehaviour
 
 		// Run the query
 		query.FirstAsync().ContinueWith(t => {
+			if (t.IsFaulted || t.IsCanceled) {
+				isFailureOccurred = true;
+				return;
+			}
 			 player = t.Result;
 
 			Debug.Log(player);
@@ -208,7 +224,10 @@ public class ParseHandler : MonoBehaviour
 
 	public static void UpgradeArmor(int cost, int gemCost, Action<string> callback){
 		if(player != null){
-		
+			if(!Validate(cost, gemCost)){
+				return;
+			}
+
 			player["ArmorLevel"] = int.Parse(player["ArmorLevel"].ToString()) + 1;
 		
 			Debug.LogWarning("Need to do saving on server side!");
@@ -222,7 +241,10 @@ public class ParseHandler : MonoBehaviour
 
 	public static void UpgradeTower(int cost, int gemCost, Action<string> callback){
 		if(player != null){
-		
+			if(!Validate(cost, gemCost)){
+				return;
+			}
+
 			player["TowerLevel"] = int.Parse(player["TowerLevel"].ToString()) + 1;
 		
 			Debug.LogWarning("Need to do saving on server side!");
@@ -236,6 +258,9 @@ public class ParseHandler : MonoBehaviour
 
 	public static void UpgradeHelmet(int cost, int gemCost, Action<string> callback){
 		if(player != null){
+			if(!Validate(cost, gemCost)){
+				return;
+			}
 
 			player["HelmetLevel"] = int.Parse(player["HelmetLevel"].ToString()) + 1;
 		
@@ -586,6 +611,10 @@ public class ParseHandler : MonoBehaviour
 
 		// Run the query
 		query.FirstAsync().ContinueWith(t => {
+			if (t.IsFaulted || t.IsCanceled) {
+				isFailureOccurred = true;
+				return;
+			}
 			settingObj= t.Result;
 
 			Debug.Log(settingObj);
@@ -600,6 +629,10 @@ public class ParseHandler : MonoBehaviour
 
 		// Run the query
 		query.FirstAsync().ContinueWith(t => {
+			if (t.IsFaulted || t.IsCanceled) {
+				isFailureOccurred = true;
+				return;
+			}
 			 priceObj = t.Result;
 
 			Debug.Log(priceObj);

@@ -14,6 +14,7 @@ public class PhotonSetup : MonoBehaviour
 	private void OnJoinedLobby ()
 	{
 		Debug.Log ("OnJoinedLobby");
+		Handheld.StopActivityIndicator();
 	}
 	
 	private IEnumerator TryGetPlayerInfo ()

@@ -126,7 +126,7 @@ public class PlayerBase : MonoBehaviour
         if(GamePlaySystem.currentStatus == GamePlaySystem.GamePlayStatis.WIN){
             return;
         }
-        if(m_Energy - energyPerShoot > 0){
+        if(m_Energy - energyPerShoot >= 0){
             m_Energy -= energyPerShoot;
             energyBar.valueCurrent = m_Energy;
             animBody.SetInteger("ActionStage", 2);

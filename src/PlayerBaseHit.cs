@@ -60,7 +60,7 @@ public class PlayerBaseHit : PlayerBase
         }
         
         currentCD = tapCoolDown;
-        if(m_Energy - energyPerShoot > 0){
+        if(m_Energy - energyPerShoot >= 0){
             m_Energy -= energyPerShoot;
             energyBar.valueCurrent = m_Energy;
             

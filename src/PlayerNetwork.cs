@@ -12,13 +12,17 @@ public class PlayerNetwork : PlayerBase
         if(this.currentWeapon == 0){
             animBody.speed = 3;
             animHead.speed = 3;
-            animMask.speed = 3;
+            if(animMask){
+                animMask.speed = 3;
+            }
             
         }
         else{
             animBody.speed = 5;
             animHead.speed = 5;
-            animMask.speed = 5;
+            if(animMask){
+                animMask.speed = 5;
+            }
         }
     }
 

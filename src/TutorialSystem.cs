@@ -124,7 +124,7 @@ public class TutorialSystem : MonoBehaviour
 	{		
 		Spawn(0,3);
 		state = TutorialState.Running;
-		stage = 3;
+		stage = 1;
 		
 		pauseCountDown = 8.0f;
 	}

@@ -42,7 +42,9 @@ public class UIPopup : MonoBehaviour {
 			anim.SetBool("Dismiss", true);
 		}
 		if (callback != null) {
-			callback("Success");
+			Action<string> call = callback;
+			callback = null;
+			call("Success");
 		}
 		StartCoroutine(WaitForDestroy());
 	}

@@ -86,9 +86,10 @@ public class UIRankPanel : MonoBehaviour
 	        {
 	            foreach (Exception e in task.Exception.InnerExceptions)
 	            {
-	            	ParseException error = (ParseException) e;
-	                Debug.Log("Error message " + error.Message);
-	                Debug.Log("Error code: " + error.Code);
+	            	ParseException error = e as ParseException;
+	                Debug.Log("Error message " + e.Message);
+	                if (error != null)
+	                	Debug.Log("Error code: " + error.Code);
 	            }
 	        }
 	        else
@@ -114,9 +115,10 @@ public class UIRankPanel : MonoBehaviour
 	        {
 	            foreach (Exception e in task.Exception.InnerExceptions)
 	            {
-	            	ParseException error = (ParseException) e;
-	                Debug.Log("Error message " + error.Message);
-	                Debug.Log("Error code: " + error.Code);
+	            	ParseException error = e as ParseException;
+	                Debug.Log("Error message " + e.Message);
+	                if (error != null)
+	                	Debug.Log("Error code: " + error.Code);
 	            }
 	        }
 	        else

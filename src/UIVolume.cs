@@ -115,8 +115,8 @@ public class UIVolume : MonoBehaviour {
 		// notification
 		if(!PlayerPrefs.HasKey("BLOCK"))
 		{
-			notificationToggle.value = true;
-			notificationToggleOff.value = false;
+			notificationToggle.value = false;
+			notificationToggleOff.value = true;
 			notifBtn.normalSprite = "btn_Off";
 			notifBtn.pressedSprite = "btn_Off";
 		}
@@ -145,7 +145,7 @@ public class UIVolume : MonoBehaviour {
 	{
 		Debug.Log("OnSFX");
 
-		int sfxOn = PlayerPrefs.GetInt("SFX");
+		int sfxOn = PlayerPrefs.GetInt("SFX", 1);
 		if(  sfxOn != 0)
 		{
 			Debug.Log("off");
@@ -174,7 +174,7 @@ public class UIVolume : MonoBehaviour {
 	{
 		Debug.Log("OnMusic");
 
-		int songOn = PlayerPrefs.GetInt("MUSIC");
+		int songOn = PlayerPrefs.GetInt("MUSIC", 1);
 		if(  songOn != 0)
 		{
 			Debug.Log("off");

@@ -102,6 +102,10 @@ public class UpgradeSystem : MonoBehaviour {
         }
     }
 
+    protected void OnDestroy() {
+        cellList.Remove(this);
+    }
+
     public virtual void GrayOut() {
         var s = gameObject.name + "_bw";
         var texture = Resources.Load<Texture>(@"Sprites/Towers/bw/" + s);

@@ -123,7 +123,11 @@ namespace UnityEngine
             {
                 foreach (var c in g.transform.children.ToArray()) DestroyNow(c.gameObject);
                 g.transform.SetParent(null);
-                foreach (var c in g.components) c.destroyed = true;
+                foreach (var c in g.components)
+                {
+                    if (c is MonoBehaviour mb && mb.awoken) Messages.Send(mb, "OnDestroy");
+                    c.destroyed = true;
+                }
                 objects.Remove(g);
             }
             else if (o is Transform) return; // a transform goes with its object

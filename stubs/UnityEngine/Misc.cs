@@ -30,6 +30,7 @@ namespace UnityEngine
     public static class Handheld
     {
         public static void StartActivityIndicator() { } // no device spinner here
+        public static void StopActivityIndicator() { }
     }
 
     public static class Resources

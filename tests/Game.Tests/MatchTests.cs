@@ -7,6 +7,7 @@ using Xunit;
 public class MatchTests : GameTest
 {
 	UISpawnButton button;
+	ArmorNetwork armor;
 
 	// GameScene2's network parts: the NetworkHandler, the opponent's player and armor, a spawn button.
 	void AddNetwork()
@@ -25,7 +26,7 @@ public class MatchTests : GameTest
 		other.animMask = GameScene.Make<Animator>("Mask", other.gameObject);
 		other.shootPoint = GameObject.Find("ShootPoint2").transform;
 		other.arrowPrefabs = GameScene.Player.arrowPrefabs;
-		ArmorNetwork armor = net.otherArmor = Filled(GameScene.Make<ArmorNetwork>("OtherArmor"));
+		armor = net.otherArmor = Filled(GameScene.Make<ArmorNetwork>("OtherArmor"));
 		armor.headAnimator = other.animHead;
 		armor.bodyAnimator = other.animBody;
 		armor.maskAnimator = other.animMask;
@@ -132,7 +133,7 @@ public class MatchTests : GameTest
 	[Fact]
 	public void SecondPlayerJoinsTheOpenRoomAndWinsByTheFallenWall()
 	{
-		StartMatch(false, 1);
+		StartMatch(false, 1, ("TowerInUse", 3));
 		EnemyBase mine = Enemy((string)Sent("ReceiveEnemySpawn")[2] + "0");
 		Assert.Equal(Team.Player2, mine.team);
 		Wait(() => {
@@ -140,6 +141,7 @@ public class MatchTests : GameTest
 			return GameScene.Result.gameObject.activeSelf;
 		});
 		Assert.True(GlobalVaribles.TowerHealth2 <= 0 && GameScene.Result.isWin);
+		Assert.Equal("tower01_b", armor.towerRender.sprite.name);
 		ParseObject row = Saved("Score", GlobalVaribles.CalcuScore(1, 0));
 		Assert.Equal((1, 0), (Int(row, "Win"), Int(row, "Loss")));
 		NextLoadsMatchMaker();

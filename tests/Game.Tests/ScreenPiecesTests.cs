@@ -102,4 +102,17 @@ public class ScreenPiecesTests : GameTest
 		Assert.False(kept == null);
 		Assert.True(other == null);
 	}
+
+	[Fact]
+	public void APopupCallbackRunsOnlyOnItsOwnOk()
+	{
+		new GameObject("UI Root (2D)");
+		int calls = 0;
+		UIPopup.ShowPopupWithCallback("Sure?", result => calls++);
+		UIPopup.ShowPopup("Done.");
+		foreach (UIPopup popup in UnityEngine.Object.FindObjectsOfType(typeof(UIPopup))) {
+			popup.OnOKClicked();
+		}
+		Assert.Equal(1, calls);
+	}
 }

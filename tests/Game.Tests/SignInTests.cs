@@ -70,10 +70,12 @@ public class SignInTests : GameTest
 		Assert.Empty(ParseStore.Rows("Player"));
 	}
 
-	// Issue 3: a taken user name falls back to log-in; an unknown email loads no player.
+	// Issue 3: a taken user name falls back to log-in. A failed log-in, an unknown email and missing
+	// settings load nothing and say so.
 	[Fact]
-	public void TakenNameLogsInAndUnknownEmailLoadsNothing()
+	public void TakenNameLogsInAndFailedRequestsShowAPopup()
 	{
+		new GameObject("UI Root (2D)");
 		ParseHandler parse = New<ParseHandler>("Parse");
 		for (int i = 0; i < 2; i++) {
 			ParseHandler.player = null;
@@ -89,5 +91,22 @@ public class SignInTests : GameTest
 		parse.RetrievePlayerInfo("nobody@example.com");
 		Assert.False(EngineHost.RunUntil(() => GlobalVaribles.isParseInfoRetrieved, 1f));
 		Assert.Null(ParseHandler.player);
+		Assert.Equal(new[] { "Failed to update data." }, Popups());
+
+		parse.CreateParseUser("1002", "alice@example.com", "Alice"); // the email's account has another ID
+		Wait(() => Popups().Count == 2);
+		ParseStore.Rows("Settings")[0].DeleteAsync().Wait();
+		ParseHandler.GetSetting();
+		Wait(() => Popups().Count == 3);
+		Assert.False(GlobalVaribles.isGameSettingDownloaded);
+	}
+
+	[Fact]
+	public void EmailSignUpKeepsThePasswordOutOfThePlayerRow()
+	{
+		New<ParseHandler>("Parse").CreateNewUserViaEmail("bob@example.com", "secret", "Bob");
+		Wait(() => ParseStore.Rows("Player").Count == 1 && ParseStore.Rows("_User").Count == 1);
+		Assert.Equal(0, ParseObject.GetQuery("Player").WhereEqualTo("Password", "secret").CountAsync().Result);
+		Assert.Equal("bob@example.com", ParseUser.LogInAsync("bob@example.com", "secret").Result.Email);
 	}
 }

@@ -24,8 +24,6 @@ public class SoundSettingsTests : GameTest
 	public void TogglesAreSavedAndApplied()
 	{
 		VolumePrefab("Prefabs/UI/Volume");
-		PlayerPrefs.SetInt("SFX", 1);
-		PlayerPrefs.SetInt("MUSIC", 1);
 		new GameObject("UI Root (2D)");
 		New<UIActions>("Actions").OnVolumeClicked();
 		EngineHost.Frame();

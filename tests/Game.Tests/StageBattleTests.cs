@@ -97,6 +97,20 @@ public class StageBattleTests : GameTest
 	}
 
 	[Fact]
+	public void ABurrowerRisesFromALongTunnel()
+	{
+		StartStage(1, 1, 1);
+		GameObject go = (GameObject)Object.Instantiate(GameScene.Spawner.enemyPrefabs[1], new Vector3(10, -3, -8), Quaternion.identity);
+		go.transform.parent = GameScene.Enemies;
+		EngineHost.Frame();
+		Burrower burrower = go.GetComponent<Burrower>();
+		burrower.burrowLength = 5f; // as Start may draw it
+		Animator anim = go.GetComponent<Animator>();
+		Wait(() => anim.GetInteger("ActionStage") == 11);
+		Assert.True(go.transform.position.y < burrower.bornPos.y - 0.3f);
+	}
+
+	[Fact]
 	public void HardModeTakesHeadshotsOnly()
 	{
 		StartStage(3, 1, 1, ("Difficulty", 3));

@@ -93,7 +93,7 @@ public class StoreTests : GameTest
 		c[0].UnlockCharacter();
 		Wait(() => c[0].equipLabel.activeSelf && !c[1].equipLabel.activeSelf && !c[1].unlockBtn.activeSelf);
 		c[1].OnChangeCharacter();
-		Wait(() => c[1].equipLabel.activeSelf);
+		Wait(() => c[1].equipLabel.activeSelf && c[0].chooseBtn.activeSelf);
 		Assert.Equal("2,10,True,True", Values(Saved(), "CharacterInUse", "Gold", "Character1Unlock", "Character2Unlock"));
 		ChargesNothing(() => { c[2].OnChangeCharacter(); c[2].UnlockCharacter(); }, "Please unlock the character first.", ErrorMSG.GEM_NOT_ENOUGH);
 	}

@@ -1,5 +1,5 @@
 // Stands in for the Parse cloud backend: in-process tables seeded from ParseData.json (next to the game
-// assembly), with its class rules: "defaults" (fields a new row gets) and "unique" (one row per value of a field).
+// assembly), with its class rule "defaults" (fields a new row gets).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -13,7 +13,6 @@ namespace Parse
 	{
 		internal static readonly object Gate = new object();
 		static readonly Dictionary<string, List<ParseObject>> tables = new Dictionary<string, List<ParseObject>>();
-		static readonly Dictionary<string, string> unique = new Dictionary<string, string>();
 		static readonly Dictionary<string, Dictionary<string, object>> defaults = new Dictionary<string, Dictionary<string, object>>();
 		static bool loaded;
 
@@ -40,13 +39,10 @@ namespace Parse
 			if (loaded)
 				return;
 			tables.Clear();
-			unique.Clear();
 			defaults.Clear();
 			ParseUser.CurrentUser = null;
 			using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "ParseData.json")))) {
 				JsonElement root = doc.RootElement, part;
-				if (root.TryGetProperty("unique", out part))
-					foreach (JsonProperty p in part.EnumerateObject()) unique[p.Name] = p.Value.GetString();
 				if (root.TryGetProperty("defaults", out part))
 					foreach (JsonProperty p in part.EnumerateObject()) defaults[p.Name] = (Dictionary<string, object>)Value(p.Value);
 				if (root.TryGetProperty("rows", out part))
@@ -98,8 +94,6 @@ namespace Parse
 			if (row == null) {
 				if (obj.ObjectId != null)
 					throw new ParseException(ParseException.ErrorCode.ObjectNotFound, "Object not found for update.");
-				if (unique.TryGetValue(obj.ClassName, out string key) && changes.TryGetValue(key, out object value) && table.Any(r => Has(r, key, value)))
-					return; // the class keeps its first row for this value as it is
 				row = obj is ParseUser ? new ParseUser() : new ParseObject(obj.ClassName);
 				row.ObjectId = obj.ObjectId = Guid.NewGuid().ToString("N").Substring(0, 10);
 				if (defaults.TryGetValue(obj.ClassName, out Dictionary<string, object> fields))
