@@ -21,6 +21,7 @@ public class ArmorBase : MonoBehaviour
     protected bool isTowerBroken = false;
     private bool firstFrameHack = true;
     protected int lastFrameTowerHealth;
+    protected int tlv = 1;
 
     protected float timerSinceLastAttack;
 
@@ -89,8 +90,7 @@ public class ArmorBase : MonoBehaviour
         
         if(!isTowerBroken && GlobalVaribles.TowerHealth1 < 80){
 
-            int towerLevel = Mathf.Clamp(int.Parse(ParseHandler.player["TowerInUse"].ToString()), 1, 5);
-            towerRender.sprite =  (Sprite) Resources.Load("Sprites/Towers/tower0" + towerLevel + "_b", typeof(Sprite));
+            towerRender.sprite =  (Sprite) Resources.Load("Sprites/Towers/tower0" + tlv + "_b", typeof(Sprite));
 
             isTowerBroken = true;
         }
@@ -200,6 +200,7 @@ public class ArmorBase : MonoBehaviour
 
 
     virtual public void InitTower(int level){
+        tlv = level;
         towerRender.sprite =  (Sprite) Resources.Load("Sprites/Towers/tower0" + level, typeof(Sprite));
         
         string animationName = "tower" + level;

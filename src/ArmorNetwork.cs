@@ -4,7 +4,6 @@ public class ArmorNetwork : ArmorBase
 {
     int hlv = 0;
     int alv =0;
-    int tlv = 1;
 
     // Use this for initialization
     void Start ()
