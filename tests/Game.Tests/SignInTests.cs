@@ -96,6 +96,7 @@ public class SignInTests : GameTest
 		parse.CreateParseUser("1002", "alice@example.com", "Alice"); // the email's account has another ID
 		Wait(() => Popups().Count == 2);
 		ParseStore.Rows("Settings")[0].DeleteAsync().Wait();
+		GlobalVaribles.isGameSettingDownloaded = false; // an earlier test's query may end late
 		ParseHandler.GetSetting();
 		Wait(() => Popups().Count == 3);
 		Assert.False(GlobalVaribles.isGameSettingDownloaded);
