@@ -11,6 +11,7 @@ namespace UnityEngine
     public static class EngineHost
     {
         public static bool QuitRequested { get; internal set; }
+        public static bool ActivityIndicatorShown { get; internal set; }
         public static IReadOnlyList<string> GuiLabels => Engine.labels;
 
         public static void Reset() => Engine.Reset();
@@ -154,6 +155,7 @@ namespace UnityEngine
             PlayerPrefs.DeleteAll();
             Input.Clear();
             EngineHost.QuitRequested = false;
+            EngineHost.ActivityIndicatorShown = false;
             time = levelTime = fixedTime = 0; frameDelta = 0; frame = 0; pendingLevel = null;
             Time.timeScale = 1; Time.fixedDeltaTime = 0.02f;
             Application.loadedLevelName = "";

@@ -29,8 +29,9 @@ namespace UnityEngine
 
     public static class Handheld
     {
-        public static void StartActivityIndicator() { } // no device spinner here
-        public static void StopActivityIndicator() { }
+        // no device spinner here: the host only notes whether it would spin
+        public static void StartActivityIndicator() => EngineHost.ActivityIndicatorShown = true;
+        public static void StopActivityIndicator() => EngineHost.ActivityIndicatorShown = false;
     }
 
     public static class Resources

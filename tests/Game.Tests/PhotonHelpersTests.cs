@@ -21,7 +21,10 @@ public class PhotonHelpersTests : GameTest
 		PhotonHost.Drop();
 		EngineHost.Frame();
 		Assert.False(PhotonNetwork.connected);
+		Wait(() => EngineHost.ActivityIndicatorShown, 3f);
 		Wait(() => PhotonNetwork.connected, 3f);
+		EngineHost.Frame();
+		Assert.False(EngineHost.ActivityIndicatorShown);
 	}
 
 	[Fact]
