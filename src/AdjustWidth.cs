@@ -35,7 +35,7 @@ public class AdjustWidth : MonoBehaviour {
 		int width = referencSprite.width;
 		int selfWidth = selfSprite.width;
 
-		float ratio = (float)width / (float)selfWidth ;
+		float ratio = (float)width / selfWidth ;
 
 		transform.localScale = new Vector3( ratio, ratio, ratio );
 	}

@@ -133,17 +133,17 @@ public class ArrowBase : MonoBehaviour
 	}
 
 	protected virtual void LaunchDamage(EnemyBase enemy) {
-		enemy.GetHitWithKnockBack((int)dmg, 150);
+		enemy.GetHitWithKnockBack(dmg, 150);
 	}
 	protected virtual void HeadShot(EnemyBase enemy) {
 		if (gameObject.tag == "Cross"){
  			// Head shots double damage; arrows tagged Cross also double the knockback, from 150 to
  			// 300.
- 			enemy.GetHeadShotWithKnockBack((int)(dmg*2), 300);
+ 			enemy.GetHeadShotWithKnockBack(dmg*2, 300);
  			Debug.Log ("Cross");
 		}
  		else
- 			enemy.GetHeadShotWithKnockBack((int)(dmg*2), 150);
+ 			enemy.GetHeadShotWithKnockBack(dmg*2, 150);
 	}
 
 	protected virtual IEnumerator Disappear()

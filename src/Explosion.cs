@@ -42,6 +42,6 @@ public class Explosion : MonoBehaviour {
 
 	void LaunchDamage(EnemyBase enemy) {
 		Debug.Log ("Launch Explosion");
-		enemy.GetHit((int)dmg);
+		enemy.GetHit(dmg);
 	}
 }

@@ -38,11 +38,11 @@ public class NinjaStar : ArrowBaseHit
 	/// Knockback is 50 for both body hits and head shots, far below the arrow's 150.
 	/// </summary>
 	protected override void LaunchDamage(EnemyBase enemy) {
-		enemy.GetHitWithKnockBack((int)dmg, 50);
+		enemy.GetHitWithKnockBack(dmg, 50);
 	}
 
 	protected override void HeadShot(EnemyBase enemy) {
-		enemy.GetHeadShotWithKnockBack((int)(dmg*2), 50);
+		enemy.GetHeadShotWithKnockBack(dmg*2, 50);
 	}
 
 	IEnumerator ShowAfterSec()
@@ -60,7 +60,7 @@ public class NinjaStar : ArrowBaseHit
 	/// <summary>
 	/// This replaces the base 2-second delay; removal comes from DisappearAtOnce instead.
 	/// </summary>
-	protected override System.Collections.IEnumerator Disappear() {
+	protected override IEnumerator Disappear() {
 		yield return new WaitForEndOfFrame();
 	}
 	

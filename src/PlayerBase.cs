@@ -86,7 +86,7 @@ public class PlayerBase : MonoBehaviour
             if(GlobalVaribles.isNetworkMode && !GlobalVaribles.isNetworkGameStarted){
                 continue;
             }
-            AttackLaunch(new Vector2((float)(-600 + Random.Range(-240, 200)), (float)(-140 + Random.Range(-200, 400))), -1);
+            AttackLaunch(new Vector2(-600 + Random.Range(-240, 200), -140 + Random.Range(-200, 400)), -1);
         }
     }
 
@@ -95,7 +95,7 @@ public class PlayerBase : MonoBehaviour
         if(GamePlaySystem.currentStatus == GamePlaySystem.GamePlayStatis.WIN){
             return;
         }
-        GameObject arrow = (GameObject) ObjectPoolController.Instantiate(arrowPrefabs[weapon == 1 ? 1 : 0], shootPoint.position, Quaternion.identity);
+        GameObject arrow = ObjectPoolController.Instantiate(arrowPrefabs[weapon == 1 ? 1 : 0], shootPoint.position, Quaternion.identity);
         ArrowBase arrowModel = arrow.GetComponent<ArrowBase>();
         arrowModel.targetName = "EnemyTag";
         arrowModel.Shoot(force);
@@ -178,18 +178,18 @@ public class PlayerBase : MonoBehaviour
         int levelResult = weaponLevel -1 <= 0 ? 0 : weaponLevel -1 ;
         if(weaponType == 1)//ninjia
         {
-            m_Power =(int)(GlobalVaribles.BaseNinjaStarDmg + (float)GlobalVaribles.NinjaStarIncrease * levelResult);
+            m_Power =(int)(GlobalVaribles.BaseNinjaStarDmg + GlobalVaribles.NinjaStarIncrease * levelResult);
             energyPerShoot = GlobalVaribles.NinjaStarSRPS;
             
         }
         if(weaponType == 2)//bow
         {
-            m_Power = (int)(GlobalVaribles.BaseBowDmg + (float)GlobalVaribles.BowIncrease * levelResult);
+            m_Power = (int)(GlobalVaribles.BaseBowDmg + GlobalVaribles.BowIncrease * levelResult);
             energyPerShoot = GlobalVaribles.BowSRPS;
         }
         if(weaponType == 3)//crossbow
         {
-            m_Power = (int)(GlobalVaribles.BaseCrossBowDmg +(float)GlobalVaribles.CrossBowIncrease * levelResult);
+            m_Power = (int)(GlobalVaribles.BaseCrossBowDmg + GlobalVaribles.CrossBowIncrease * levelResult);
             energyPerShoot = GlobalVaribles.CrossBowSRPS;
         }
     }

@@ -58,7 +58,7 @@ public class ScoreSystem : MonoBehaviour {
 
 		if (total + otherScore > 0) 
 		{
-			scoreBar.value = (float)total/((float)(total + otherScore));	
+			scoreBar.value = (float)total/(total + otherScore);	
 		} 
 		else 
 		{

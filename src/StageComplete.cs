@@ -83,7 +83,7 @@ public class StageComplete : MonoBehaviour
 		                    GlobalVaribles.number5in1 * 0.08f +
 		                    GlobalVaribles.numberRin1 * 0.16f);
 		
-		return (int)((float)baseScore * (1f + multiplier));
+		return (int)(baseScore * (1f + multiplier));
 		
 	}
 

@@ -68,7 +68,7 @@ public class UIRankPanel : MonoBehaviour
 		{
 			GameObject tmpObj = Instantiate(cellPrefab) as GameObject;
 			tmpObj.transform.parent = rankPanel;		
-			tmpObj.transform.localPosition = new Vector3((float)(-127), (float)(170 - i * 105), 0);		
+			tmpObj.transform.localPosition = new Vector3(-127, 170 - i * 105, 0);		
 			tmpObj.transform.localScale = new Vector3(1, 1, 1);
 			UIRankCell tmpCell = tmpObj.GetComponent<UIRankCell>();
 			m_CellList.Add(tmpCell);			

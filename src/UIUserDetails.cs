@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 
 using Parse;
-using System.Threading.Tasks;
 
 public class UIUserDetails : MonoBehaviour {
 	public UITexture playerImage;
@@ -58,7 +57,7 @@ public class UIUserDetails : MonoBehaviour {
 		totalLoseLabel.text = totalLose.ToString();
 		rankLabel.text = "LEVEL " + rank + " (" + LevelAndRank.RANK_TITLE[rank] + ")";
 		expLabel.text = "EXP:  " + exp + "/" + GetRankExpByLevel(rank);
-		float per = (float)exp / (float) GetRankExpByLevel(rank);
+		float per = (float)exp / GetRankExpByLevel(rank);
 		expSlider.value = per;
 		StartCoroutine(SetImage(ParseHandler.GetFacebookID(), playerImage));
 	}
@@ -98,9 +97,7 @@ public class UIUserDetails : MonoBehaviour {
 
 	void GetBestTen(){
 		var query = ParseObject.GetQuery("Player").OrderByDescending("Score").Limit(10);
-		query.FindAsync().ContinueWith(
-			new System.Action<Task<System.Collections.Generic.IEnumerable<ParseObject>>>(
-			(Task<System.Collections.Generic.IEnumerable<ParseObject>> task) => {
+		query.FindAsync().ContinueWith(task => {
 				
 				if (task.IsFaulted) {
 					foreach (var e in task.Exception.InnerExceptions) {
@@ -122,6 +119,6 @@ public class UIUserDetails : MonoBehaviour {
 
 					isDateRetrieved = true;
 				}
-			}));
+		});
 	}
 }

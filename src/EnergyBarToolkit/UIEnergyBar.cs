@@ -16,7 +16,7 @@ namespace EnergyBarToolkit {
 
 		private void SetPosition()
 		{
-			float ratio = (Screen.height / (float)750);
+			float ratio = Screen.height / 750f;
 			renderer.screenPosition = new Vector2(renderer.screenPosition.x * ratio, renderer.screenPosition.y * ratio);
 		}
 	}
