@@ -98,9 +98,9 @@ public class ArmorBase : MonoBehaviour
             towerCollapseAnimator.gameObject.SetActive(true);
             towerRender.gameObject.SetActive(false);
             
-            int towerLevel = int.Parse(ParseHandler.player["HelmetInUse"].ToString());
+            int helmetLevel = int.Parse(ParseHandler.player["HelmetInUse"].ToString());
             int armorLevel = int.Parse(ParseHandler.player["ArmorInUse"].ToString());
-            PlayDieAnimation(towerLevel, armorLevel);
+            PlayDieAnimation(helmetLevel, armorLevel);
 
             FallDown();
         }
@@ -109,11 +109,11 @@ public class ArmorBase : MonoBehaviour
         float losePosition = -0.5581009f;
         float losePositionResult =  (Mathf.Abs(losePosition - model.localPosition.y) < 0.5f) ? 0.5f : Mathf.Abs(losePosition - model.localPosition.y);
         float deltaPos = (0.05f/losePositionResult);
-        float col = model.localPosition.y - deltaPos;
-        if(col < losePosition){
-            col = losePosition;
+        float targetY = model.localPosition.y - deltaPos;
+        if(targetY < losePosition){
+            targetY = losePosition;
         }
-        model.localPosition = new Vector3(model.localPosition.x, col, model.localPosition.z);
+        model.localPosition = new Vector3(model.localPosition.x, targetY, model.localPosition.z);
     }
 
     virtual public void ShowOrHideBeingAttacked(){

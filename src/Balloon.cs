@@ -10,8 +10,8 @@ public class Balloon : MonoBehaviour {
     void Update () {
         // Step is 1/|10 - y| with the distance floored at 0.5: at y=0 it rises 0.1 per frame, near
         // y=10 it rises 2.
-        float dir = Mathf.Abs(10 - transform.position.y) < 0.5f ? 0.5f : Mathf.Abs(10 - transform.position.y);
-        float motion = 1 / dir;
+        float distance = Mathf.Abs(10 - transform.position.y) < 0.5f ? 0.5f : Mathf.Abs(10 - transform.position.y);
+        float motion = 1 / distance;
         transform.position = new Vector3(transform.position.x, transform.position.y + motion, transform.position.z);
     }
 }

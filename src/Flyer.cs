@@ -50,7 +50,7 @@ public class Flyer : EnemyBase {
 		KnockBack();
 		
 		if (isDie) {
-			FailDown();
+			FallDown();
 			return;
 		}
 		
@@ -92,7 +92,7 @@ public class Flyer : EnemyBase {
 		go.transform.position = this.transform.position;
 	}
 
-	private void FailDown()
+	private void FallDown()
 	{
 		float dampingRatio;
 		dampingRatio = Mathf.Abs(bornPos.y - transform.position.y) < 0.5f ? 0.5f : Mathf.Abs(bornPos.y - transform.position.y);

@@ -12,13 +12,13 @@ public class NinjaStar : ArrowBaseHit
         // ShootPoint2.
         if(team != Team.Player1)
         {
-            GameObject player1 = GameObject.FindGameObjectWithTag("ShootPoint1");
-            shootPoint = new Vector2(player1.transform.position.x , player1.transform.position.y);
+            GameObject shootPointObj = GameObject.FindGameObjectWithTag("ShootPoint1");
+            shootPoint = new Vector2(shootPointObj.transform.position.x , shootPointObj.transform.position.y);
         }
         else
         {
-            GameObject player2 = GameObject.FindGameObjectWithTag("ShootPoint2");
-            shootPoint = new Vector2(player2.transform.position.x, player2.transform.position.y);
+            GameObject shootPointObj = GameObject.FindGameObjectWithTag("ShootPoint2");
+            shootPoint = new Vector2(shootPointObj.transform.position.x, shootPointObj.transform.position.y);
         }
 
 	}

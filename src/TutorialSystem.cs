@@ -138,25 +138,25 @@ public class TutorialSystem : MonoBehaviour
 		}
 
 
-		int mul = 1;
+		int flip = 1;
 		for(int j = 0; j < count; j ++)
 		{	
-			int ran = Random.Range(-8, 2);
+			int row = Random.Range(-8, 2);
 			
 			if(i == 1)
 			{
-				ran = -3;
+				row = -3;
 			}
 
 			if(stage == 1)
 			{
-				ran = -3;
+				row = -3;
 			}
 			
-			float mark = (GlobalVaribles.isNetworkMode) ? 0 : -7;
+			float targetWall = (GlobalVaribles.isNetworkMode) ? 0 : -7;
 
 
-			GameObject enemy = (GameObject)Instantiate(enemyPrefabs[i], new Vector3(mul*(15+j+mark), -3.730396f - 0.5f * ran, -8 - 1 * ran), Quaternion.identity);
+			GameObject enemy = (GameObject)Instantiate(enemyPrefabs[i], new Vector3(flip*(15+j+targetWall), -3.730396f - 0.5f * row, -8 - 1 * row), Quaternion.identity);
 			enemy.transform.parent = enemyList;
 			EnemyBase eb = enemy.GetComponent<EnemyBase>();
 			eb.team = Team.Wild;			
