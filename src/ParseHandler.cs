@@ -341,16 +341,14 @@ public class ParseHandler : MonoBehaviour
 
 	public static int GetGameLevel(){
 		if(player != null){
-			int level = int.Parse(player["CurrentGameLevel"].ToString());
-			return level;
+			return int.Parse(player["CurrentGameLevel"].ToString());
 		}
 		return 1;
 	}
 
 	public static int GetGameStage(){
 		if(player != null){
-			int stage = int.Parse(player["CurrentGameStage"].ToString());
-			return stage;
+			return int.Parse(player["CurrentGameStage"].ToString());
 		}
 		return 1;
 	}
@@ -488,24 +486,21 @@ public class ParseHandler : MonoBehaviour
 
 	public static int GetTowerLevel(){
 		if(player != null){
-			int tower = int.Parse(player["TowerInUse"].ToString());
-			return tower;
+			return int.Parse(player["TowerInUse"].ToString());
 		}
 		return 0;
 	}
 
 	public static int GetHelmetLevel(){
 		if(player != null){
-			int helmet = int.Parse(player["HelmetInUse"].ToString());
-			return helmet;
+			return int.Parse(player["HelmetInUse"].ToString());
 		}
 		return 0;
 	}
 
 	public static int GetArmorLevel(){
 		if(player != null){
-			int armor = int.Parse(player["ArmorInUse"].ToString());
-			return armor;
+			return int.Parse(player["ArmorInUse"].ToString());
 		}
 		return 0;
 	}
@@ -547,17 +542,16 @@ public class ParseHandler : MonoBehaviour
 
 	public static void UnlockNewDifficulty(){
 		if(player != null){
-			int currdificultylevel = int.Parse(player["Difficulty"].ToString()) + 1;
+			int difficulty = int.Parse(player["Difficulty"].ToString()) + 1;
 
-			player["Difficulty"] = (currdificultylevel>3)?3:currdificultylevel;
+			player["Difficulty"] = (difficulty>3)?3:difficulty;
 			UpdatePlayerInfo(player, null);
 		}
 	}
 
 	public static int GetDifficulty(){
 		if(player != null){
-			int dificulty = int.Parse(player["Difficulty"].ToString());
-			return dificulty;
+			return int.Parse(player["Difficulty"].ToString());
 		}
 		return 1;
 	}
@@ -576,8 +570,7 @@ public class ParseHandler : MonoBehaviour
 
 	public static int GetScore(){
 		if(player != null){
-			int win = int.Parse(player["Score"].ToString());
-			return win;
+			return int.Parse(player["Score"].ToString());
 		}
 		return 0;
 	}
@@ -700,11 +693,11 @@ public class ParseHandler : MonoBehaviour
 
     public static void StopLoading()
     {
-        GameObject[] arr = GameObject.FindGameObjectsWithTag("Loading");
+        GameObject[] loadings = GameObject.FindGameObjectsWithTag("Loading");
 
-        foreach (GameObject obj in arr)
+        foreach (GameObject loading in loadings)
         {
-            UnityEngine.Object.Destroy(obj);
+            UnityEngine.Object.Destroy(loading);
         }
     }
 }

@@ -46,10 +46,10 @@ public class PhotonSetup : MonoBehaviour
 	}
 
 	public void StopLoading(){
-		GameObject[] arr = GameObject.FindGameObjectsWithTag ("Loading");
+		GameObject[] loadings = GameObject.FindGameObjectsWithTag ("Loading");
 		
-		foreach (GameObject obj in arr) {
-			GameObject.Destroy (obj);
+		foreach (GameObject loading in loadings) {
+			GameObject.Destroy (loading);
 		}
 	}
 

@@ -16,9 +16,9 @@ public class UIFriendCell : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		matchMaker = GameObject.Find("NotificationHandler").GetComponent<NotificationHandler>();
-		MatchMakingHandler obj = GameObject.Find("MatchMaker").GetComponent<MatchMakingHandler>();
-		battleField = obj.battleField;
-		challengePanel = obj.challengePanel;
+		MatchMakingHandler handler = GameObject.Find("MatchMaker").GetComponent<MatchMakingHandler>();
+		battleField = handler.battleField;
+		challengePanel = handler.challengePanel;
 	}
 	
 	public void OnChooseBattleField() {

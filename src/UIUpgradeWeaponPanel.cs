@@ -272,8 +272,8 @@ public class UIUpgradeWeaponPanel : MonoBehaviour
   {
     // This removes every object tagged "Loading", so the overlay is cleared only if the prefab
     // carries that tag.
-    GameObject[] obj = GameObject.FindGameObjectsWithTag("Loading");
-		foreach(GameObject loading in obj)
+    GameObject[] loadings = GameObject.FindGameObjectsWithTag("Loading");
+		foreach(GameObject loading in loadings)
 		{
 			Destroy(loading);
 		}

@@ -16,10 +16,10 @@ public class UIVolume : MonoBehaviour {
 	public static void ShowVolume(){
 		GameObject newObj = (GameObject)GameObject.Instantiate(Resources.Load("Prefabs/UI/Volume", typeof(GameObject)));
 		
-		GameObject obj = GameObject.Find("UI Root (2D)");
-		if (obj != null)
+		GameObject root = GameObject.Find("UI Root (2D)");
+		if (root != null)
 		{
-			newObj.transform.parent = obj.transform;
+			newObj.transform.parent = root.transform;
 			newObj.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
 			newObj.transform.localPosition = new Vector3( 0.0f , 0.0f , 0.0f );
 		}
@@ -28,14 +28,12 @@ public class UIVolume : MonoBehaviour {
 	public static void ShowVolumeWithPause(){
 		GameObject newObj = (GameObject)GameObject.Instantiate(Resources.Load("Prefabs/UI/PauseGame", typeof(GameObject)));
 		
-		GameObject obj = GameObject.Find("UI Root (2D)");
-		if (obj != null)
+		GameObject root = GameObject.Find("UI Root (2D)");
+		if (root != null)
 		{
-			newObj.transform.parent = obj.transform;
+			newObj.transform.parent = root.transform;
 			newObj.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
 			newObj.transform.localPosition = new Vector3( 0.0f , 0.0f , 0.0f );
-
-			UIVolume script = newObj.GetComponent<UIVolume>();
 		}
 
 		Time.timeScale = 0;
