@@ -13,13 +13,13 @@ public class UpgradeArmor : UpgradeSystem {
 		
 		ParseHandler.priceObj.Get<IList<int>> ("ArmorGolds").CopyTo (itemGolds, 0);
 		
-		int[] gemGolds = new int[] {99999,99999,99999,99999, 99999};
-		ParseHandler.priceObj.Get<IList<int>> ("ArmorGems").CopyTo (gemGolds, 0);
+		int[] itemGems = new int[] {99999,99999,99999,99999, 99999};
+		ParseHandler.priceObj.Get<IList<int>> ("ArmorGems").CopyTo (itemGems, 0);
 		
 		goldPrice.text = itemGolds [index].ToString ();
-		gemPrice.text = gemGolds [index].ToString ();
+		gemPrice.text = itemGems [index].ToString ();
 		cost = itemGolds [index];
-		gemCost = gemGolds [index];
+		gemCost = itemGems [index];
 		
 		
 		int[] itemDefences = new int[5];

@@ -41,8 +41,7 @@ public class UpgradeSystem : MonoBehaviour {
     private int _currentLevel;
     public int currentLevel {
         get {
-            ParseObject player = this.player;
-            this._currentLevel = int.Parse(player[this.whatToUpgrade + "Level"].ToString());
+            this._currentLevel = int.Parse(this.player[this.whatToUpgrade + "Level"].ToString());
             return this._currentLevel;
         }
     }
@@ -162,9 +161,7 @@ public class UpgradeSystem : MonoBehaviour {
     //================================================================
 
     private bool IsCurrentEquipped() {
-        ParseObject player = this.player;
-        int num = int.Parse(player[this.whatToUpgrade + "InUse"].ToString());
-        return (num == this.equipmentLevel) ? true : false;
+        return int.Parse(this.player[this.whatToUpgrade + "InUse"].ToString()) == this.equipmentLevel;
     }
 
     private void EquipOrUnEquip() {
@@ -199,15 +196,13 @@ public class UpgradeSystem : MonoBehaviour {
     }
 
     protected bool IsCashEnough(int amount) {
-        ParseObject player = this.player;
-        int money = int.Parse(player["Cash"].ToString());
-        return ((money < amount)) ? false : true;
+        int money = int.Parse(this.player["Cash"].ToString());
+        return money >= amount;
     }
 
     protected bool IsGemEnough(int amount) {
-        ParseObject player = this.player;
-        int money = int.Parse(player["Gold"].ToString());
-        return ((money < amount)) ? false : true;
+        int money = int.Parse(this.player["Gold"].ToString());
+        return money >= amount;
     }
 
     //================================================================

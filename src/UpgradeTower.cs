@@ -6,21 +6,18 @@ public class UpgradeTower : UpgradeSystem {
         type = UpgradeType.Tower;
         grayScaleShader = Shader.Find("Custom/GreyScale");
         //------------------------------------------------------
-        var priceCol = new int[] { 99999, 99999, 99999, 99999, 99999 };
-        var goldCol = ParseHandler.priceObj.Get<IList<int>>("TowerGolds");
-        goldCol.CopyTo(priceCol, 0);
-        var gemCol = new int[] { 99999, 99999, 99999, 99999, 99999 };
-        var gemList = ParseHandler.priceObj.Get<IList<int>>("TowerGems");
-        gemList.CopyTo(gemCol, 0);
-        goldPrice.text = priceCol[index].ToString();
-        gemPrice.text = gemCol[index].ToString();
-        cost = priceCol[index];
-        gemCost = gemCol[index];
+        var itemGolds = new int[] { 99999, 99999, 99999, 99999, 99999 };
+        ParseHandler.priceObj.Get<IList<int>>("TowerGolds").CopyTo(itemGolds, 0);
+        var itemGems = new int[] { 99999, 99999, 99999, 99999, 99999 };
+        ParseHandler.priceObj.Get<IList<int>>("TowerGems").CopyTo(itemGems, 0);
+        goldPrice.text = itemGolds[index].ToString();
+        gemPrice.text = itemGems[index].ToString();
+        cost = itemGolds[index];
+        gemCost = itemGems[index];
 
-        var hpCol = new int[] { 0, 0, 0, 0, 0 };
-        var hpCost = ParseHandler.settingObj.Get<IList<int>>("TowerHPs");
-        hpCost.CopyTo(hpCol, 0);
-        defenceLabel.text = hpCol[index].ToString();
+        var itemDefences = new int[] { 0, 0, 0, 0, 0 };
+        ParseHandler.settingObj.Get<IList<int>>("TowerHPs").CopyTo(itemDefences, 0);
+        defenceLabel.text = itemDefences[index].ToString();
 
         base.Start();
     }
