@@ -3,7 +3,7 @@ using System.Collections;
 
 public class AdjustWidth : MonoBehaviour {
 
-	UISprite referencSprite;
+	UISprite referenceSprite;
 	UISprite selfSprite;
 
 	// Use this for initialization
@@ -13,9 +13,9 @@ public class AdjustWidth : MonoBehaviour {
 		{
 			return;
 		}
-		referencSprite = searchObj.GetComponent<UISprite>();
+		referenceSprite = searchObj.GetComponent<UISprite>();
 
-		if ( referencSprite == null)
+		if ( referenceSprite == null)
 		{
 			return;
 		}
@@ -32,7 +32,7 @@ public class AdjustWidth : MonoBehaviour {
 	IEnumerator Adjust(){
 		yield return new WaitForEndOfFrame();
 
-		int width = referencSprite.width;
+		int width = referenceSprite.width;
 		int selfWidth = selfSprite.width;
 
 		float ratio = (float)width / selfWidth ;

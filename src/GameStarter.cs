@@ -8,8 +8,8 @@ public class GameStarter : MonoBehaviour {
 	public UILabel startBtnLabel;
 	public UIButton startBtn;
 	public Animator startBtnAnim;
-	bool flag = false;
-	bool flagDone = false;
+	bool isLoadingShown = false;
+	bool isLoadingDone = false;
 	public FacebookHandler FBHandler;
 
 	// Use this for initialization
@@ -45,7 +45,7 @@ public class GameStarter : MonoBehaviour {
 			 GlobalVaribles.isParseInfoRetrieved &&
 			 GlobalVaribles.isGameSettingDownloaded &&
 			 GlobalVaribles.isGamePriceDownloaded &&
-			 !flagDone) 
+			 !isLoadingDone) 
 		{
 			StopLoading();
 			GlobalVaribles.SetupGameParameters();
@@ -54,14 +54,14 @@ public class GameStarter : MonoBehaviour {
 			
 			startBtnAnim.enabled = true;
 			AudioController.Stop("Nose");
-			flagDone = true;
+			isLoadingDone = true;
 
 		}
 
-		if (GlobalVaribles.isFacebookLoggedin && !flag) 
+		if (GlobalVaribles.isFacebookLoggedin && !isLoadingShown) 
 		{
 			StartCoroutine(ShowLoading());
-			flag = true;
+			isLoadingShown = true;
 			startBtnLabel.gameObject.SetActive(true);
 			startBtn.isEnabled = false;
 			startBtnAnim.enabled = false;

@@ -55,10 +55,10 @@ public class UIChallengePanel : MonoBehaviour {
 	public IEnumerator SetImage(string fbID, UITexture image) {
 		Debug.Log("SetImage" +fbID);
         WWW imageRequest = new WWW("https://graph.facebook.com/"+fbID+"/picture?type=normal");
-        Texture2D textFb2 = new Texture2D(128, 128, TextureFormat.DXT1, false);
+        Texture2D picture = new Texture2D(128, 128, TextureFormat.DXT1, false);
         yield return imageRequest;
-        image.mainTexture = textFb2;
-        imageRequest.LoadImageIntoTexture(textFb2);
+        image.mainTexture = picture;
+        imageRequest.LoadImageIntoTexture(picture);
     }
 	
 	public void Accept() {

@@ -32,9 +32,9 @@ public class UIRankPanel : MonoBehaviour
 	public UITexture myPhoto;
 	
 	//check is completed
-	private bool isDateRetrieved = false;
+	private bool isDataRetrieved = false;
 	
-	private IEnumerable<ParseObject> ret;
+	private IEnumerable<ParseObject> bestTen;
 	
 	private bool isMyRankRetrieved = false;
 	
@@ -50,9 +50,9 @@ public class UIRankPanel : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		if (isDateRetrieved) {
+		if (isDataRetrieved) {
 			SetContent();
-			isDateRetrieved = false;
+			isDataRetrieved = false;
 		}
 		
 		if (isMyRankRetrieved) {
@@ -94,14 +94,14 @@ public class UIRankPanel : MonoBehaviour
 	        }
 	        else
 	        {
-				ret = task.Result;
+				bestTen = task.Result;
 				int count = 0;
-				foreach (ParseObject account in ret) {  
+				foreach (ParseObject account in bestTen) {  
 			 		count++;
 			 		Debug.Log (account.Get<string> ("Email"));
 				}
 				Debug.Log(count);
-				isDateRetrieved = true;
+				isDataRetrieved = true;
 	        }
 		});
 	}
@@ -155,20 +155,18 @@ public class UIRankPanel : MonoBehaviour
 	private IEnumerator SetImage(string fbID, UITexture image) {
 		
 		WWW imageRequest = new WWW("https://graph.facebook.com/"+fbID+"/picture?type=normal");
-        Texture2D textFb2 = new Texture2D(128, 128, TextureFormat.DXT1, false);
+        Texture2D picture = new Texture2D(128, 128, TextureFormat.DXT1, false);
         yield return imageRequest;
-        image.mainTexture = textFb2;
-        imageRequest.LoadImageIntoTexture(textFb2);
+        image.mainTexture = picture;
+        imageRequest.LoadImageIntoTexture(picture);
     }
 	
 	//calculate
 	private int GetRanking(int exp)
 	{
-		int cnt = LevelAndRank.EXP_TO_LEVEL_UP.Length;
-		int[] array = LevelAndRank.EXP_TO_LEVEL_UP;
-		for (int i = cnt - 1; i >= 0; i--) {
-			int tmp = array [i];
-			if (exp > tmp) {
+		int[] expList = LevelAndRank.EXP_TO_LEVEL_UP;
+		for (int i = expList.Length - 1; i >= 0; i--) {
+			if (exp > expList [i]) {
 				return i + 1;
 			}
 		}
@@ -177,7 +175,7 @@ public class UIRankPanel : MonoBehaviour
 	
 	private void SetContent () {
 		int i = 0;		
-		foreach (ParseObject item in ret) {
+		foreach (ParseObject item in bestTen) {
 			m_CellList[i].mName.text = item.Get<string>("Username");			
 			m_CellList[i].mRank.text = (i + 1).ToString() + ".";
 			m_CellList[i].mScore.text = item.Get<int>("Score").ToString();

@@ -86,17 +86,17 @@ public class UIUpgradeWeaponPanel : MonoBehaviour
                 break;
         }
         int currUpgradeLvl = 0;
-        int nextUpgradeLvl = 0;
+        int shownLevel = 0;
         if (weaponId == 1)
         {
             // int.Parse throws if the stored value is not an integer.
             currUpgradeLvl = int.Parse(ParseHandler.player["WeaponLevel"].ToString());
             // The shown level is the stored level minus one, floored at 0. For example, stored 4
             // shows "+3" and offers "+4", while stored 0 or 1 shows no plus and offers "+1".
-            nextUpgradeLvl = currUpgradeLvl - 1 <= 0 ? 0 : currUpgradeLvl - 1;
+            shownLevel = currUpgradeLvl - 1 <= 0 ? 0 : currUpgradeLvl - 1;
             // The glow appears only above +5, with alpha 0.066 per stored level. For example,
             // stored 7 gives 0.462.
-            if (nextUpgradeLvl > 5)
+            if (shownLevel > 5)
             {
                 glow2.alpha = 0.066f * currUpgradeLvl;
             }
@@ -109,8 +109,8 @@ public class UIUpgradeWeaponPanel : MonoBehaviour
         if (weaponId == 2)
         {
             currUpgradeLvl = int.Parse(ParseHandler.player["Weapon2Level"].ToString());
-            nextUpgradeLvl = currUpgradeLvl - 1 <= 0 ? 0 : currUpgradeLvl - 1;
-            if (nextUpgradeLvl > 5)
+            shownLevel = currUpgradeLvl - 1 <= 0 ? 0 : currUpgradeLvl - 1;
+            if (shownLevel > 5)
             {
                 glow1.alpha = 0.066f * currUpgradeLvl;
             }
@@ -123,8 +123,8 @@ public class UIUpgradeWeaponPanel : MonoBehaviour
         if (weaponId == 3)
         {
             currUpgradeLvl = int.Parse(ParseHandler.player["Weapon3Level"].ToString());
-            nextUpgradeLvl = currUpgradeLvl - 1 <= 0 ? 0 : currUpgradeLvl - 1;
-            if (nextUpgradeLvl > 5)
+            shownLevel = currUpgradeLvl - 1 <= 0 ? 0 : currUpgradeLvl - 1;
+            if (shownLevel > 5)
             {
                 glow3.alpha = 0.066f * currUpgradeLvl;
             }
@@ -134,11 +134,11 @@ public class UIUpgradeWeaponPanel : MonoBehaviour
             plusLabel.text = "(+" + ParseHandler.settingObj["CrossBowIncrease"] + ")";
         }
 
-        textLabel.text = "WOULD YOU LIKE TO UPGRADE YOUR " + WeaponName + " TO +" + (nextUpgradeLvl + 1) + "?";
+        textLabel.text = "WOULD YOU LIKE TO UPGRADE YOUR " + WeaponName + " TO +" + (shownLevel + 1) + "?";
 
-        if (nextUpgradeLvl > 0)
+        if (shownLevel > 0)
         {
-            weaponNameLabel.text = "+" + nextUpgradeLvl + " " + WeaponName;
+            weaponNameLabel.text = "+" + shownLevel + " " + WeaponName;
         }
         else
         {
@@ -149,7 +149,7 @@ public class UIUpgradeWeaponPanel : MonoBehaviour
 
     // At +15 (stored 16) the panel disables the button and hides itself, so no further upgrade can
     // be started.
-    if(nextUpgradeLvl >= 15)
+    if(shownLevel >= 15)
     {
       upgradeBtn.isEnabled = false;
       gameObject.SetActive(false);

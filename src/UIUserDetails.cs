@@ -13,9 +13,9 @@ public class UIUserDetails : MonoBehaviour {
 	public UISlider expSlider;
 	public Animator anim;
 
-	bool isDateRetrieved = false;
+	bool isDataRetrieved = false;
 
-	System.Collections.Generic.IEnumerable<ParseObject> ret;
+	System.Collections.Generic.IEnumerable<ParseObject> bestTen;
 	void Start () {
 		if (anim)
 		{
@@ -87,11 +87,11 @@ public class UIUserDetails : MonoBehaviour {
 
 	IEnumerator SetImage(string fbID, UITexture image){
 		var imageRequest = new WWW("https://graph.facebook.com/" + fbID + "/picture?type=normal");
-		Texture2D textFb2 = new Texture2D (128, 128, TextureFormat.DXT1, false);
+		Texture2D picture = new Texture2D (128, 128, TextureFormat.DXT1, false);
 		yield return imageRequest;
 		
-		image.mainTexture = textFb2;
-		imageRequest.LoadImageIntoTexture(textFb2);
+		image.mainTexture = picture;
+		imageRequest.LoadImageIntoTexture(picture);
 		
 	}
 
@@ -107,17 +107,17 @@ public class UIUserDetails : MonoBehaviour {
 					}
 				}
 				else {
-					ret = task.Result;
+					bestTen = task.Result;
 					
 					int rank = 0;
-					foreach (var r in ret){
+					foreach (var r in bestTen){
 						rank ++;
 						Debug.Log(r.Get<string>("Email"));
 					}
 
 					Debug.Log(rank);
 
-					isDateRetrieved = true;
+					isDataRetrieved = true;
 				}
 		});
 	}

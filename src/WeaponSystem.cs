@@ -66,7 +66,7 @@ public class WeaponSystem : MonoBehaviour
         {
             level = int.Parse(ParseHandler.player["Weapon3Level"].ToString());
         }
-        int tmpLevel = (level - 1) <= 0 ? 0 : level - 1;
+        int shownLevel = (level - 1) <= 0 ? 0 : level - 1;
         this.goldCost.text = this.getCashCost().ToString();
         this.gemCost.text = this.getGemCost().ToString();
         this.currentAtk.text = this.getCurrAtk().ToString();
@@ -105,14 +105,14 @@ public class WeaponSystem : MonoBehaviour
                 locked.SetActive(false);
             }
         }
-        if (tmpLevel >= 15)
+        if (shownLevel >= 15)
         {
             this.upgradeBtn.SetActive(false);
         }
 
-        if (tmpLevel > 0)
+        if (shownLevel > 0)
         {
-            title.text = "+" + tmpLevel + " " + this.weaponName;
+            title.text = "+" + shownLevel + " " + this.weaponName;
         }
         else
         {
@@ -121,7 +121,7 @@ public class WeaponSystem : MonoBehaviour
 
         if (level > 5)
         {
-            this.glow.alpha = 0.066f * tmpLevel;
+            this.glow.alpha = 0.066f * shownLevel;
         }
     }
 
@@ -195,22 +195,22 @@ public class WeaponSystem : MonoBehaviour
         {
             level = int.Parse(ParseHandler.player["WeaponLevel"].ToString());
             level = level <= 0 ? 0 : level;
-            int tmpLevel = (level - 1) <= 0 ? 0 : level - 1;
-            return (int)(GlobalVaribles.BaseNinjaStarDmg + GlobalVaribles.NinjaStarIncrease * tmpLevel);
+            int shownLevel = (level - 1) <= 0 ? 0 : level - 1;
+            return (int)(GlobalVaribles.BaseNinjaStarDmg + GlobalVaribles.NinjaStarIncrease * shownLevel);
         }
         if (weaponId == 2)
         {
             level = int.Parse(ParseHandler.player["Weapon2Level"].ToString());
             level = level <= 0 ? 0 : level;
-            int tmpLevel = (level - 1) <= 0 ? 0 : level - 1;
-            return (int)(GlobalVaribles.BaseBowDmg + GlobalVaribles.BowIncrease * tmpLevel);
+            int shownLevel = (level - 1) <= 0 ? 0 : level - 1;
+            return (int)(GlobalVaribles.BaseBowDmg + GlobalVaribles.BowIncrease * shownLevel);
         }
         if (weaponId == 3)
         {
             level = int.Parse(ParseHandler.player["Weapon3Level"].ToString());
             level = level <= 0 ? 0 : level;
-            int tmpLevel = (level - 1) <= 0 ? 0 : level - 1;
-            return (int)(GlobalVaribles.BaseCrossBowDmg + GlobalVaribles.CrossBowIncrease * tmpLevel);
+            int shownLevel = (level - 1) <= 0 ? 0 : level - 1;
+            return (int)(GlobalVaribles.BaseCrossBowDmg + GlobalVaribles.CrossBowIncrease * shownLevel);
         }
         return 0;
     }

@@ -75,8 +75,8 @@ public class WinOrLose : MonoBehaviour
     /// </summary>
     private void SetStatistic()
     {
-        int scroe = ParseHandler.GetScore();
-        string formatedScore = scroe.ToString(@"#,##0");
+        int score = ParseHandler.GetScore();
+        string formatedScore = score.ToString(@"#,##0");
         scoreLabel.text = "Score : " + formatedScore;
     }
 
