@@ -553,7 +553,7 @@ public class EnemyBase : MonoBehaviour {
 
 	private void SpamMassKill()
 	{
-		int randMassKill = GlobalVaribles.GetMassKillCount();
+		GlobalVaribles.GetMassKillCount();
 	}
 
 	protected void ClearAttachedArrow()

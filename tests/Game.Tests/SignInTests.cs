@@ -70,7 +70,7 @@ public class SignInTests : GameTest
 		Assert.Empty(ParseStore.Rows("Player"));
 	}
 
-	// Issue 3: a taken user name falls back to log-in. A failed log-in, an unknown email and missing
+	// A taken user name falls back to log-in. A failed log-in, an unknown email and missing
 	// settings load nothing and say so.
 	[Fact]
 	public void TakenNameLogsInAndFailedRequestsShowAPopup()
