@@ -127,7 +127,7 @@ public class EnemySpawner : MonoBehaviour {
 	{
 	}
 	
-	public void SpwanViaNetwork(int type, Vector3 pos, string id, int count)
+	public void SpawnViaNetwork(int type, Vector3 pos, string id, int count)
 	{
 		if(type >= enemyPrefabs.Length)
 		{

@@ -125,7 +125,7 @@ public class NetworkHandler : MonoBehaviour
 	[PunRPC]
 	void ReceiveEnemySpawn (int type, Vector3 pos, string id, int count)
 	{
-		spawner.SpwanViaNetwork(type, pos, id, count);
+		spawner.SpawnViaNetwork(type, pos, id, count);
 	}
 
 	public void PushAttachLaunch (Vector2 force, int weapon)

@@ -127,7 +127,7 @@ public class NotificationHandler : MonoBehaviour {
 			note.textlabel.text = fromName + " challenges you to a match!";
 	}
 
-	public void SendMatchInvitaion (string roomName, string friendFbId) {
+	public void SendMatchInvitation (string roomName, string friendFbId) {
 		Send(friendFbId, "Invite", roomName);
 	}
 

@@ -32,7 +32,7 @@ public class UIBattleField : MonoBehaviour
         //使用我的 id &+ 朋友 id + 数字 + &+ 朋的名稱
         string roomName = ParseHandler.player["FacebookID"].ToString() + friendId + UnityEngine.Random.Range(0, 100) + "&" + nameLabel.text + "&50";
         //傳送創立请求
-        matchMaker.SendMatchInvitaion(roomName, friendId);
+        matchMaker.SendMatchInvitation(roomName, friendId);
         GlobalVaribles.isNetworkMode = true;
         NotificationHandler.g_RoomName = roomName;
         //创建房间
@@ -48,7 +48,7 @@ public class UIBattleField : MonoBehaviour
         //使用我的 id &+ 朋友 id + 数字 + &+ 朋的名稱
         string roomName = ParseHandler.player["FacebookID"].ToString() + friendId + UnityEngine.Random.Range(0, 100) + "&" + nameLabel.text + "&1000";
         //傳送創立请求
-        matchMaker.SendMatchInvitaion(roomName, friendId);
+        matchMaker.SendMatchInvitation(roomName, friendId);
         GlobalVaribles.isNetworkMode = true;
         NotificationHandler.g_RoomName = roomName;
         //创建房间
@@ -64,7 +64,7 @@ public class UIBattleField : MonoBehaviour
         //使用我的 id &+ 朋友 id + 数字 + &+ 朋的名稱
         string roomName = ParseHandler.player["FacebookID"].ToString() + friendId + UnityEngine.Random.Range(0, 100) + "&" + nameLabel.text + "&10000";
         //傳送創立请求
-        matchMaker.SendMatchInvitaion(roomName, friendId);
+        matchMaker.SendMatchInvitation(roomName, friendId);
         GlobalVaribles.isNetworkMode = true;
         NotificationHandler.g_RoomName = roomName;
         //创建房间

@@ -30,7 +30,7 @@ public class UIFriendCell : MonoBehaviour {
 			Debug.Log("Send Match to " + nameLabel.text);
 		}
 		string roomName = ParseHandler.player["FacebookID"].ToString()+friendId+UnityEngine.Random.Range(0, 100)+"&"+ParseHandler.player["Username"].ToString()+"&50";
-		matchMaker.SendMatchInvitaion(roomName, friendId);
+		matchMaker.SendMatchInvitation(roomName, friendId);
 		GlobalVaribles.isNetworkMode = true;
 		NotificationHandler.g_RoomName = roomName;
 		StartCoroutine(StartGame());
