@@ -35,7 +35,7 @@ public class EnemySpawnerHit : EnemySpawner
         }
         for(int j = 0 ; j < count; j++){
             float targetWall = (GlobalVaribles.isNetworkMode?0:-7);
-            GameObject enemy = (GameObject)Instantiate(enemyPrefabs[i], new Vector3(flip * (15 + j + targetWall), -3.730396f - (0.5f) * row, (-8 - 1 * row)), Quaternion.identity);
+            GameObject enemy = (GameObject)Instantiate(enemyPrefabs[i], new Vector3(flip * (15 + j + targetWall), -3.730396f - 0.5f * row, -8 - 1 * row), Quaternion.identity);
             enemy.transform.parent = enemyList;
             if(netHandler){
                 EnemyBase eb = enemy.GetComponent<EnemyBase>();
@@ -55,7 +55,7 @@ public class EnemySpawnerHit : EnemySpawner
         }
         
         if(netHandler){
-            netHandler.PushEnemySpawn(i, new Vector3(15, -3.730396f - (0.5f) * row, (-8 - 1 * row)), enemyID, count);
+            netHandler.PushEnemySpawn(i, new Vector3(15, -3.730396f - 0.5f * row, -8 - 1 * row), enemyID, count);
         }
     }
 }

@@ -116,8 +116,7 @@ public class GameStarter : MonoBehaviour {
 
 	bool CheckFirstTime()
 	{
-		bool firstTime = ParseHandler.IsNewUser ();
-		return firstTime;
+		return ParseHandler.IsNewUser ();
 	}
 
 	

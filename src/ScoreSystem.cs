@@ -136,8 +136,7 @@ public class ScoreSystem : MonoBehaviour {
 	
 	public static int GetTotalScore()
 	{
-		int score = (sp+bp+ap)*(lsp+10)/10;
-		return score;
+		return (sp+bp+ap)*(lsp+10)/10;
 	}
 
 	public static void ResetPowers()
