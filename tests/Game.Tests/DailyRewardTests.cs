@@ -14,8 +14,8 @@ public class DailyRewardTests : GameTest
 			New<DailyLoginReward>("Reward").rewardPanel = panel;
 			EngineHost.Frame();
 			Assert.Equal(day == 0, panel.activeSelf);
-			Wait(() => Equals(Row("Player", "Email", "me@example.com")["Stamped"], true));
-			Assert.Equal(5, Int(Row("Player", "Email", "me@example.com"), "Gold"));
+			Wait(() => Equals(Saved()["Stamped"], true));
+			Assert.Equal(5, Int(Saved(), "Gold"));
 			Assert.Equal(5, Int(ParseHandler.player, "Gold"));
 		}
 	}

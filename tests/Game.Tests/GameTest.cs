@@ -44,9 +44,7 @@ public abstract class GameTest
 		UIPopup uiPopup = popup.AddComponent<UIPopup>();
 		uiPopup.message = Child<UILabel>(popup, "Message");
 		EngineHost.AddResource("Prefabs/UI/PopUp", popup);
-		GameObject loading = EngineHost.Prefab("Loading");
-		loading.tag = "Loading";
-		EngineHost.AddResource("Prefabs/UI/Loading", loading);
+		Preloader.Register(); // the Loading prefab, and the first scene for the tests that load it
 	}
 
 	protected static T New<T>(string name) where T : Component
@@ -103,6 +101,19 @@ public abstract class GameTest
 	protected static ParseObject Row(string className, string key, object value)
 	{
 		return ParseStore.Rows(className).Single(r => Equals(r[key], value));
+	}
+
+	// The signed-in player's stored row.
+	protected static ParseObject Saved()
+	{
+		return Row("Player", "Email", "me@example.com");
+	}
+
+	// Waits until the stored row holds the value, then returns it.
+	protected static ParseObject Saved(string key, int value)
+	{
+		Wait(() => Int(Saved(), key) == value);
+		return Saved();
 	}
 
 	protected static int Int(ParseObject row, string key)

@@ -75,11 +75,11 @@ public class HomeMenuTests : GameTest
 		UIActions actions = New<UIActions>("Actions");
 
 		actions.Reset2Max();
-		Wait(() => Int(Row("Player", "Email", "me@example.com"), "Cash") == 999999);
+		Saved("Cash", 999999);
 		Assert.Equal(999999, Int(player, "Gold"));
 
 		actions.Reset2Zero();
-		Wait(() => Int(Row("Player", "Email", "me@example.com"), "Cash") == 0);
+		Saved("Cash", 0);
 		Assert.Equal(0, Int(player, "Gold"));
 		Assert.Equal(0, Int(player, "WeaponInUse"));
 		Assert.Equal(1, Int(player, "TowerLevel"));

@@ -87,12 +87,6 @@ public class MatchTests : GameTest
 		return enemy;
 	}
 
-	static ParseObject Saved(string key, int value)
-	{
-		Wait(() => Int(Row("Player", "Email", "me@example.com"), key) == value);
-		return Row("Player", "Email", "me@example.com");
-	}
-
 	static void NextLoadsMatchMaker()
 	{
 		GameScene.Result.OnNextClicked();

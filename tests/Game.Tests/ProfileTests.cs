@@ -22,7 +22,7 @@ public class ProfileTests : GameTest
 		Wait(() => p.w1.normalSprite == "spwanBtn01");
 		Assert.Equal("spwanBtn01,spwanBtn02", sprites(new[] { p.c2, p.c3 }));
 		Assert.Equal("spwanBtn02,spwanBtn03", sprites(new[] { p.w2, p.w3 }));
-		Assert.Equal((3, 1), (Int(Row("Player", "Email", "me@example.com"), "CharacterInUse"), Int(Row("Player", "Email", "me@example.com"), "WeaponInUse")));
+		Assert.Equal((3, 1), (Int(Saved(), "CharacterInUse"), Int(Saved(), "WeaponInUse")));
 
 		UIButton[] tabs = { p.characterBtn, p.weaponBtn, p.towerBtn, p.armorBtn, p.helmetBtn };
 		GameObject[] panels = { p.CharacterPanel, p.WeaponPanel, p.TowerPanel, p.ArmorPanel, p.HelmetPanel };

@@ -9,7 +9,6 @@ public class SignInTests : GameTest
 	static GameStarter Preloaded(string identity)
 	{
 		Environment.SetEnvironmentVariable("FACEBOOK_IDENTITY", identity);
-		Preloader.Register();
 		EngineHost.RegisterScene("Tutorial", () => { });
 		EngineHost.RegisterScene("Home", () => { });
 		EngineHost.LoadScene("Preloader");

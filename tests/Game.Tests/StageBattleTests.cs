@@ -44,12 +44,6 @@ public class StageBattleTests : GameTest
 		}, seconds);
 	}
 
-	static ParseObject Saved(string key, int value)
-	{
-		Wait(() => Int(Row("Player", "Email", "me@example.com"), key) == value);
-		return Row("Player", "Email", "me@example.com");
-	}
-
 	[Fact]
 	public void StagePlayedToTheWinScreenSavesProgressAndCash()
 	{

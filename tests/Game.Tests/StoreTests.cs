@@ -27,8 +27,6 @@ public class StoreTests : GameTest
 		Assert.Equal(before, Values(Saved()));
 	}
 
-	static ParseObject Saved() => Row("Player", "Email", "me@example.com");
-
 	static T Item<T>(string name) where T : UpgradeSystem
 	{
 		T item = Filled(New<T>(name));
